@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CoinPile : MonoBehaviour
+{
+    public GameObject floatingText;
+
+    public void CollectCoin()
+    {
+        GameObject text = Instantiate(floatingText, transform.parent);
+        text.transform.position = transform.position;
+        GameEngine.playerGold += 20;
+    }
+}

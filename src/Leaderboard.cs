@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class
+Leaderboard
+{
+  public List<UserDataStruct> users;
+}

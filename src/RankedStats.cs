@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class
+RankedStats
+{
+  public List<int> rankedStats;
+}
