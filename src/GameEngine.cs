@@ -16,13 +16,13 @@ public class GameEngine : MonoBehaviour
 	public static int ComputerScaling = 50;
 	public static int PlayerScaling = 40;
 	
-	public static int player_DamageDealt;
-	public static int player_HealingDone;
+	public static float player_DamageDealt;
+	public static float player_HealingDone;
 	public static int player_CreaturesSummoned;
 	public static int player_CreaturesKilled;
 
-	public static int enemy_DamageDealt;
-	public static int enemy_HealingDone;
+	public static float enemy_DamageDealt;
+	public static float enemy_HealingDone;
 	public static int enemy_CreaturesSummoned;
 	public static int enemy_CreaturesKilled;
 

@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using GameServerStandIn;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: does Unity's part and no more. It starts the game server stand-in on loopback, loads
+/// scene 0, runs frames on the simulated clock and turns a player's typed commands into clicks.
+/// </summary>
+public static class Host
+{
+	public static GameServer server;
+	static readonly Assembly game = typeof(MainMenu).Assembly;
+
+	public static void Main()
+	{
+		Boot();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			Console.WriteLine("> " + line);
+			if (!Do(line))
+				return;
+		}
+		Do("quit");
+	}
+
+	public static void Boot()
+	{
+		if (server == null)
+		{
+			server = GameServer.Start(Environment.GetEnvironmentVariable("GAME_SERVER_DATA"));
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+		SceneManager.sceneNames = Scene.names;
+		SceneManager.sceneLoader = Scene.Load;
+		Scene.Load(0);
+		Engine.Run(0.5f);
+	}
+
+	/// <summary>
+	/// Runs one command line; false after quit.
+	/// </summary>
+	public static bool Do(string line)
+	{
+		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+		string rest = words.Length > 1 ? words[1] : "";
+		switch (words[0])
+		{
+			case "call":
+				string[] parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Call(parts[0], parts.Skip(1).ToArray());
+				break;
+			case "type":
+				string[] target = rest.Split(' ', 2);
+				Type(target[0], target.Length > 1 ? target[1] : "");
+				break;
+			case "open":
+			case "close":
+				GameObject window = Named(rest);
+				if (window == null)
+					Console.WriteLine("no object named " + rest);
+				else
+					window.SetActive(words[0] == "open");
+				break;
+			case "key":
+				Input.PressKey(Enum.Parse<KeyCode>(rest));
+				break;
+			case "click":
+				GUI.Click(rest);
+				break;
+			case "wait":
+				Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+				return true;
+			case "show":
+				Show();
+				return true;
+			case "quit":
+				Engine.Quit();
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + words[0]);
+				return true;
+		}
+		Engine.Step();
+		return true;
+	}
+
+	/// <summary>
+	/// "Type.Method" or "name/Type.Method": a button wired to that handler.
+	/// </summary>
+	static void Call(string handler, string[] args)
+	{
+		Component component = Target(handler.Substring(0, handler.LastIndexOf('.')));
+		if (component == null)
+			return;
+		string name = handler.Substring(handler.LastIndexOf('.') + 1);
+		MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+			.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+		if (method == null)
+		{
+			Console.WriteLine("no handler " + handler);
+			return;
+		}
+		try
+		{
+			object[] values = new object[args.Length];
+			for (int i = 0; i < args.Length; i++)
+				values[i] = Argument(args[i], method.GetParameters()[i].ParameterType, component.transform);
+			method.Invoke(component, values);
+		}
+		catch (TargetInvocationException e)
+		{
+			Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("bad argument for " + handler + ": " + e.Message);
+		}
+	}
+
+	/// <summary>
+	/// A number or word, a button's own object ("talent/slot" under the screen), or a pointer button.
+	/// </summary>
+	static object Argument(string arg, System.Type type, Transform screen)
+	{
+		if (type == typeof(GameObject))
+			return screen.GetComponentsInChildren<Transform>().First(t => (Path(t) + "/").EndsWith("/" + arg + "/")).gameObject;
+		if (type == typeof(PointerEventData))
+			return new PointerEventData { button = Enum.Parse<PointerEventData.InputButton>(arg) };
+		return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// Typing into an InputField, or choosing a Dropdown entry by its number or text.
+	/// </summary>
+	static void Type(string field, string text)
+	{
+		Component component = Target(field.Substring(0, field.LastIndexOf('.')));
+		if (component == null)
+			return;
+		object value = component.GetType().GetField(field.Substring(field.LastIndexOf('.') + 1)).GetValue(component);
+		if (value is InputField input)
+			input.text = text;
+		else if (value is Dropdown dropdown)
+			dropdown.value = int.TryParse(text, out int index) ? index : dropdown.options.FindIndex(o => o.text == text);
+	}
+
+	static Component Target(string spec)
+	{
+		string objectName = spec.Contains('/') ? spec.Substring(0, spec.IndexOf('/')) : null;
+		string typeName = spec.Substring(spec.IndexOf('/') + 1);
+		System.Type type = game.GetType(typeName) ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
+		if (type == null)
+		{
+			Console.WriteLine("no script " + typeName);
+			return null;
+		}
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			if (!go.activeInHierarchy || (objectName != null && go.name != objectName))
+				continue;
+			Component c = go.GetComponent(type);
+			if (c != null)
+				return c;
+		}
+		Console.WriteLine("no active " + spec);
+		return null;
+	}
+
+	public static GameObject Named(string name)
+	{
+		GameObject found = null;
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			if (go.name == name && (found == null || go.activeInHierarchy || go.transform.parent != null && go.transform.parent.gameObject.activeInHierarchy))
+				found = go;
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// Each active Text with its object's path, then the active windows.
+	/// </summary>
+	static void Show()
+	{
+		List<string> windows = new List<string>();
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			if (!go.activeInHierarchy)
+				continue;
+			Text text = go.GetComponent<Text>();
+			if (text != null && !string.IsNullOrEmpty(text.text))
+				Console.WriteLine(Path(go.transform) + ": " + text.text);
+			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Assembly == game))
+				windows.Add(go.name);
+		}
+		Console.WriteLine("windows: " + string.Join(", ", windows));
+	}
+
+	static string Path(Transform t)
+	{
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+	}
+}

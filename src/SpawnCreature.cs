@@ -1,0 +1,346 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SpawnCreature : MonoBehaviour 
+{
+	public GameObject creature;
+	public float spawnInterval;
+	public Creature structure;
+	public int cost;
+	public static int layerOrder;
+
+	bool playerBuilding;
+	Data talents;
+	float evilTwinChance;
+	int blight;
+	float powerSource;
+
+	void Start()
+	{
+		playerBuilding = GetComponentInParent<PlayerBase>() != null;
+		if(playerBuilding)
+		{
+			talents = SaveLoadHandler.instance.data;
+		}
+		else
+		{
+			talents = ComputerPlayer.Talents;
+		}
+
+		// The building's race is its creature's race.
+		Creature body = creature.GetComponent<Creature>();
+		if(talents != null)
+		{
+			if(body.marshType)
+			{
+				AddLife(structure, talents.Marsh_BuildingHpPercentage(), 0);
+				structure.armor += talents.Marsh_BuildingArmor();
+				structure.regeneration += talents.Marsh_BuildingRegen();
+				spawnInterval /= 1f + talents.Marsh_BuildingSpawn();
+				if(talents.Marsh_Regrowth())
+				{
+					InvokeRepeating("Regrowth", 8, 8);
+				}
+			}
+			if(body.giantType)
+			{
+				AddLife(structure, talents.Giants_BuildingLifePercent(), 0);
+				structure.spikes += talents.Giants_BuildingSpikes();
+			}
+			if(body.magmaType)
+			{
+				AddLife(structure, talents.Magma_BuildingLifePercent(), 0);
+				structure.armor += talents.Magma_BuildingArmorPercent();
+				structure.spikesOverTime += talents.Magma_BuildingDOTSpikes();
+				structure.fireballSummonChance += talents.Magma_BuildingFireBallPercent();
+				spawnInterval *= 1f - talents.Magma_RampantFlames();
+			}
+			if(body.undeadType)
+			{
+				AddLife(structure, talents.Undead_BuildingLifePercent(), 0);
+				structure.armor += talents.Undead_BuildingArmor();
+				evilTwinChance = talents.Undead_EvilTwinChance();
+				blight = talents.Undead_Blight();
+				if(blight > 0)
+				{
+					InvokeRepeating("Blight", 5, 5);
+				}
+			}
+			if(body.mechType)
+			{
+				AddLife(structure, talents.Mech_BuildingHitpointsPercent(), 0);
+				structure.armor += talents.Mech_BuildingArmorBonus();
+				structure.regeneration += talents.Mech_BuildingRegeneration();
+				powerSource = talents.Mech_BuildingPowerSource();
+				if(powerSource > 0)
+				{
+					InvokeRepeating("PowerSource", 15, 15);
+				}
+			}
+		}
+
+		InvokeRepeating("Spawn", 1, spawnInterval);
+	}
+
+	void Update()
+	{
+		if(structure == null || structure.currentHitPoints <= 0)
+		{
+			// The creatures move to the tile so they live on, and the tile is free again.
+			Creature[] creatures = GetComponentsInChildren<Creature>();
+			foreach(Creature c in creatures)
+			{
+				if(c != structure)
+				{
+					c.transform.SetParent(transform.parent);
+				}
+			}
+			Destroy(gameObject);
+		}
+	}
+
+	void OnDestroy()
+	{
+		CancelInvoke();
+	}
+
+	void Spawn()
+	{
+		SpawnUnit(creature);
+
+		if(Random.value * 100f < GoldenvaleObjective.summonChance)
+		{
+			SpawnUnit(creature);
+		}
+		if(Random.value < evilTwinChance)
+		{
+			SpawnUnit(creature);
+		}
+		if(Random.value < structure.fireballSummonChance)
+		{
+			SpawnUnit(UnitEngine.instance.fireball);
+		}
+	}
+
+	public void PlayerSpawnSpaceMech()
+	{
+		Creature unit = SpawnUnit(UnitEngine.instance.spaceMech);
+		unit.spaceLanding = true;
+	}
+
+	Creature SpawnUnit(GameObject prefab)
+	{
+		GameObject newCreature = Instantiate(prefab, transform) as GameObject;
+		Creature unit = newCreature.GetComponent<Creature>();
+		if(playerBuilding)
+		{
+			UnitEngine.instance.PlayerUnits.Add(unit);
+		}
+		else
+		{
+			newCreature.transform.localScale = new Vector3(-1, 1, 1);
+			UnitEngine.instance.EnemyUnits.Add(unit);
+		}
+
+		int siblingIndex = transform.parent.GetSiblingIndex();
+		layerOrder++;
+		if(newCreature.GetComponentInChildren<MeshRenderer>() != null)
+		{
+			newCreature.GetComponentInChildren<MeshRenderer>().sortingOrder = siblingIndex * 1000 + layerOrder;
+		}
+		unit.sortingOrder = siblingIndex * 1000 + layerOrder;
+
+		ApplyTalents(unit);
+		return unit;
+	}
+
+	void ApplyTalents(Creature unit)
+	{
+		if(talents == null)
+		{
+			return;
+		}
+
+		if(unit.marshType)
+		{
+			AddLife(unit, talents.Marsh_CreatureLifePercentage(), talents.Marsh_CreatureLifeValue());
+			unit.damage = (int)(unit.damage * (1f + talents.Marsh_CreatureDamagePercent()));
+			unit.crit += talents.Marsh_CriticalStrike();
+			unit.dodge += talents.Marsh_DodgeChance();
+			unit.speed *= 1f + talents.Marsh_MoveSpeedBonus();
+			unit.attackCooldown /= 1f + talents.Marsh_CreatureAttackSpeed();
+			unit.venom += unit.damage * talents.Marsh_CreatureDamageOverTime();
+			if(talents.Marsh_Evolution())
+			{
+				unit.evolution = 1;
+			}
+		}
+
+		if(unit.giantType)
+		{
+			AddLife(unit, talents.Giants_CreatureLifePercentage(), talents.Giants_CreatureLifeValue());
+			unit.regeneration += talents.Giants_CreatureRegen();
+			unit.armor += talents.Giants_CreatureArmor();
+			unit.damage = (int)(unit.damage * (1f + talents.Giants_CreatureDamagePercentage()));
+			unit.crit += talents.Giants_CreatureCritPercent();
+			unit.armorPen += talents.Giants_CreatureArmorPenetration();
+			unit.bash += talents.Giants_CreatureBash();
+			if(talents.Giants_SecondWind())
+			{
+				Ability_SecondWind secondWind = unit.gameObject.AddComponent<Ability_SecondWind>();
+				secondWind.magmaGiant = unit.GetComponent<Ability_SuicideBomber>() != null;
+			}
+			if(talents.Giants_Enrage())
+			{
+				unit.gameObject.AddComponent<Ability_Enrage>();
+			}
+		}
+
+		if(unit.magmaType)
+		{
+			AddLife(unit, talents.Magma_CreatureLifePercent(), talents.Magma_CreatureLifeValue());
+			unit.damage = (int)(unit.damage * (1f + talents.Magma_CreatureDamagePercent()));
+			unit.crit += talents.Magma_CriticalStrike();
+			unit.venom += unit.damage * talents.Magma_Ignite();
+			unit.moltenStrikes += talents.Magma_MoltenStrikes();
+			unit.burningWill += talents.Magma_BurningWillDamage();
+			unit.magmaDOTboost += talents.Magma_DOTBoost();
+			if(talents.Magma_Immolate() > 0)
+			{
+				unit.immolation += talents.Magma_Immolate();
+				Ability_Immolation immolate = unit.gameObject.AddComponent<Ability_Immolation>();
+				immolate.damageAmount = (int)(unit.damage * unit.immolation);
+			}
+			Ability_SuicideBomber bomber = unit.GetComponent<Ability_SuicideBomber>();
+			if(bomber != null)
+			{
+				bomber.damage = (int)(bomber.damage * (1f + talents.Magma_MagmaGiantExplosionDamagePercent()));
+			}
+		}
+
+		if(unit.undeadType)
+		{
+			AddLife(unit, talents.Undead_CreatureLifePercentage(), talents.Undead_CreatureLifeValue());
+			unit.regeneration += talents.Undead_CreatureRegen();
+			unit.damage = (int)(unit.damage * (1f + talents.Undead_CreatureDamagePercent()));
+			unit.crit += talents.Undead_CriticalStrike();
+			unit.lifesteal += talents.Undead_LifeSteal();
+			unit.nightfury += talents.Undead_Nightfury();
+			unit.shadowbane += talents.Undead_Shadowbane();
+			unit.haunt += talents.Undead_Haunt();
+			if(talents.Undead_Demon())
+			{
+				unit.demonForm = 0.1f;
+			}
+			if(talents.Undead_ArmyOfTheDead() > 0)
+			{
+				Ability_Reanimation reanimation = unit.GetComponent<Ability_Reanimation>();
+				if(reanimation == null)
+				{
+					reanimation = unit.gameObject.AddComponent<Ability_Reanimation>();
+					reanimation.ressurrectAnimation = UnitEngine.instance.SecondWind;
+				}
+				reanimation.ChanceToRessurect += talents.Undead_ArmyOfTheDead();
+			}
+		}
+
+		if(unit.mechType)
+		{
+			AddLife(unit, talents.Mech_CreatureLifePercentage(), talents.Mech_CreatureLifeValue());
+			unit.damage = (int)(unit.damage * (1f + talents.Mech_CreatureDamagePercent()));
+			unit.crit += talents.Mech_CriticalStrike();
+			unit.criticalLifeSteal += talents.Mech_CriticalLifesteal();
+			unit.mechEnergyBurst += talents.Mech_EnergyLightningSummon();
+			if(talents.Mech_CounterStrike())
+			{
+				unit.counterstrike = true;
+			}
+			unit.spareParts += talents.Mech_SpareParts();
+			unit.spikes += talents.Mech_SharpArmor();
+			unit.shockwave += talents.Mech_Shockwave();
+		}
+	}
+
+	void AddLife(Creature c, float percent, int value)
+	{
+		c.hitpoints = (int)(c.hitpoints * (1f + percent)) + value;
+		c.currentHitPoints = (int)(c.currentHitPoints * (1f + percent)) + value;
+	}
+
+	void Regrowth()
+	{
+		List<Creature> units = UnitEngine.instance.EnemyUnits;
+		if(playerBuilding)
+		{
+			units = UnitEngine.instance.PlayerUnits;
+		}
+		for(int i = 0; i < units.Count; i++)
+		{
+			if(units[i] == null)
+			{
+				continue;
+			}
+			if(units[i].projectile)
+			{
+				continue;
+			}
+			if(units[i].currentHitPoints <= 0)
+			{
+				continue;
+			}
+			if(Vector3.Distance(units[i].transform.position, transform.position) < 3)
+			{
+				units[i].currentHitPoints += 80;
+				if(playerBuilding)
+				{
+					GameEngine.player_HealingDone += 80;
+				}
+				else
+				{
+					GameEngine.enemy_HealingDone += 80;
+				}
+			}
+		}
+	}
+
+	void Blight()
+	{
+		List<Creature> units = UnitEngine.instance.PlayerUnits;
+		if(playerBuilding)
+		{
+			units = UnitEngine.instance.EnemyUnits;
+		}
+		for(int i = 0; i < units.Count; i++)
+		{
+			if(units[i] == null)
+			{
+				continue;
+			}
+			if(units[i].projectile)
+			{
+				continue;
+			}
+			if(units[i].currentHitPoints <= 0)
+			{
+				continue;
+			}
+			units[i].currentHitPoints -= blight;
+			if(playerBuilding)
+			{
+				GameEngine.player_DamageDealt += blight;
+			}
+			else
+			{
+				GameEngine.enemy_DamageDealt += blight;
+			}
+		}
+	}
+
+	void PowerSource()
+	{
+		if(Random.value < powerSource)
+		{
+			SpawnUnit(UnitEngine.instance.mechLightning);
+		}
+	}
+}
