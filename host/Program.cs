@@ -110,6 +110,13 @@ public static class Host
 			Console.WriteLine("no handler " + handler);
 			return;
 		}
+		// A click on a toggle flips it; its change event runs the handler wired to it.
+		Toggle toggle = component.GetComponent<Toggle>();
+		if (toggle != null && args.Length == 0)
+		{
+			toggle.isOn = !toggle.isOn;
+			return;
+		}
 		try
 		{
 			object[] values = new object[args.Length];
@@ -188,7 +195,7 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Each active Text with its object's path, then the active windows.
+	/// Each active Text with its object's path, the labels OnGUI drew, then the active windows.
 	/// </summary>
 	static void Show()
 	{
@@ -203,6 +210,8 @@ public static class Host
 			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Assembly == game))
 				windows.Add(go.name);
 		}
+		foreach (string label in GUI.labels)
+			Console.WriteLine("gui: " + label);
 		Console.WriteLine("windows: " + string.Join(", ", windows));
 	}
 

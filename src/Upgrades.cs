@@ -21,6 +21,7 @@ public class Upgrades : MonoBehaviour
 		}
 		
 		GameEngine.instance.goldText.text = (GameEngine.playerGold - GoldCost[selectedIndex]).ToString();
+		GameEngine.playerGold -= GoldCost[selectedIndex];
 		confirmDialog.SetActive(false);
 
 		if (selectedIndex == 0)
