@@ -347,7 +347,7 @@ public static class Scene
 	}
 
 	// ConstructBuilding's 29 building prefabs: race r's building b at 5r + b, then the brawl-only ones (25 to 28).
-	// Each has its spawner, its structure and a creature prefab whose stats grow with the building's cost.
+	// Each has its spawner, its structure (the building's own body) and a creature prefab whose stats grow with the building's cost.
 	static List<GameObject> Buildings(Transform prefabs, UnitEngine units)
 	{
 		List<GameObject> buildings = new List<GameObject>();
@@ -363,8 +363,8 @@ public static class Scene
 			building.creature = creatures[i].gameObject;
 			building.spawnInterval = 5f + cost / 150f;
 			building.cost = cost;
-			Creature structure = Add<Creature>("Structure", building.transform);
-			With<Image>("Glow", structure.transform);
+			Creature structure = Script<Creature>(building.gameObject);
+			With<Image>("Glow", building.transform);
 			structure.hitpoints = structure.currentHitPoints = 400 + 2 * cost;
 			structure.attackCooldown = 1f;
 			structure.Attack = new List<string> { "Attack_1" };
