@@ -17,12 +17,30 @@ public abstract class Play : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		Environment.SetEnvironmentVariable("GAME_SERVER_DATA", data + "-server");
+		UnityEngine.Random.InitState(7);
+		Start();
+	}
+
+	/// <summary>
+	/// Starts the game again on the same saved data, as a new run of the program: after a quit (OnApplicationQuit),
+	/// or after the run was cut short when quit is false.
+	/// </summary>
+	protected static void Restart(bool quit = true)
+	{
+		if (quit)
+			Do("quit");
+		Start();
+	}
+
+	// A new run: no subscribers left on static events or on the ad singleton by the scripts of an earlier boot.
+	static void Start()
+	{
 		Engine.Reset();
 		foreach (Type type in new[] { typeof(Victory), typeof(EvolutionScreen) })
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
 					f.SetValue(null, null);
-		UnityEngine.Random.InitState(7);
+		typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Host.Boot();
 	}
 

@@ -54,6 +54,9 @@ namespace UnityEngine
         static readonly List<string> passClicks = new List<string>();
         static bool inPass;
 
+        // Host-facing: the labels drawn in the last OnGUI pass.
+        public static readonly List<string> labels = new List<string>();
+
         public static GUISkin skin { get; private set; } = new GUISkin();
 
         // Host-facing: the next OnGUI pass sees a click on the button with this label (surrounding spaces ignored).
@@ -73,6 +76,7 @@ namespace UnityEngine
             passClicks.Clear();
             passClicks.AddRange(pendingClicks);
             pendingClicks.Clear();
+            labels.Clear();
             inPass = true;
         }
 
@@ -86,6 +90,7 @@ namespace UnityEngine
         {
             pendingClicks.Clear();
             passClicks.Clear();
+            labels.Clear();
             inPass = false;
             skin = new GUISkin();
         }
@@ -100,10 +105,12 @@ namespace UnityEngine
 
         public static void Label(string text, params GUILayoutOption[] options)
         {
+            GUI.labels.Add(text);
         }
 
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
         {
+            GUI.labels.Add(text);
         }
 
         public static GUILayoutOption Width(float width)
