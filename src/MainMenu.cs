@@ -322,21 +322,21 @@ public class MainMenu : MonoBehaviour
 			return string.Empty;
 		}
 		float ratio = this.GetRankRatio(Rankpoints);
-		if (ratio > 0.85f)
+		if ((double)ratio > 0.85)
 		{
 			// Each step is the league band's width divided by five. Diamond runs from 0.85 to
 			// 0.94, giving 0.018.
 			return MainMenu.RankWithinLeague(ratio, 0.85f, 0.017999995f);
 		}
-		if (ratio > 0.6f)
+		if ((double)ratio > 0.6)
 		{
 			return MainMenu.RankWithinLeague(ratio, 0.6f, 0.05f);
 		}
-		if (ratio > 0.35f)
+		if ((double)ratio > 0.35)
 		{
 			return MainMenu.RankWithinLeague(ratio, 0.35f, 0.050000004f);
 		}
-		if (ratio > 0.15f)
+		if ((double)ratio > 0.15)
 		{
 			return MainMenu.RankWithinLeague(ratio, 0.15f, 0.04f);
 		}
@@ -362,7 +362,7 @@ public class MainMenu : MonoBehaviour
 				rank--;
 			}
 		}
-		return rank.ToString();
+		return Mathf.Max(rank, 1).ToString();
 	}
 
 	/// <summary>
