@@ -732,7 +732,7 @@ public class Creature : MonoBehaviour {
 		{
 			target.armor = 0;
 		}
-		if(UnityEngine.Random.value > dodge)
+		if(UnityEngine.Random.value > target.dodge)
 		{
 			// Armor pen lets part of the damage ignore armor. With damage 100, armorPen 0.25 and
 			// target armor 0.4: 0.75 × 100 × 0.6 + 25 = 70.
