@@ -4,14 +4,6 @@ using Xunit;
 
 public class MatchTests : Play
 {
-	/// <summary>
-	/// A new player who owns the Marsh race, in a quick match on the first game's map.
-	/// </summary>
-	void StartQuickMatch()
-	{
-		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch", "call InitiateGame.StartBlackheartsPearl");
-	}
-
 	void Build(int tile, string building)
 	{
 		Do("call " + tile + "/BuildingLocation.SetSelection", "call " + tile + "/BuildingLocation.SetSelection", "call " + building + "/BuildingToBuild.SelectBuilding", "call ConstructBuilding.Build");

@@ -50,6 +50,14 @@ public abstract class Play : IDisposable
 			Host.Do(line);
 	}
 
+	/// <summary>
+	/// A new player who owns the Marsh race, in a quick match on the first game's map.
+	/// </summary>
+	protected static void StartQuickMatch()
+	{
+		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch", "call InitiateGame.StartBlackheartsPearl");
+	}
+
 	protected static T Active<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectsOfType<T>()[0];

@@ -7,11 +7,6 @@ using Xunit;
 /// </summary>
 public class RuleTests : Play
 {
-	static void StartQuickMatch()
-	{
-		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch", "call InitiateGame.StartBlackheartsPearl");
-	}
-
 	// A creature of that building's prefab on the first tile of its side, at x in lane 0, as SpawnCreature brings one in.
 	static Creature Unit(int building, bool player, float x)
 	{
