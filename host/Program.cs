@@ -208,11 +208,25 @@ public static class Host
 			if (text != null && !string.IsNullOrEmpty(text.text))
 				Console.WriteLine(Path(go.transform) + ": " + text.text);
 			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Assembly == game))
-				windows.Add(go.name);
+				windows.Add(go.name + Markers(go.transform));
 		}
 		foreach (string label in GUI.labels)
 			Console.WriteLine("gui: " + label);
 		Console.WriteLine("windows: " + string.Join(", ", windows));
+	}
+
+	/// <summary>
+	/// The blank markers and dialogs a window's script has switched on (an error, a sold-out sign...).
+	/// </summary>
+	static string Markers(Transform window)
+	{
+		List<string> on = new List<string>();
+		foreach (Transform child in window)
+		{
+			if (child.gameObject.activeSelf && child.childCount == 0 && child.gameObject.GetComponents<Component>().Length == 1)
+				on.Add(child.name);
+		}
+		return on.Count == 0 ? "" : " [" + string.Join(", ", on) + "]";
 	}
 
 	static string Path(Transform t)
