@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-
         public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
@@ -27,16 +25,6 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
-        public static int Min(int a, int b)
-        {
-            return a < b ? a : b;
-        }
-
         public static float Abs(float value)
         {
             return Math.Abs(value);
@@ -52,29 +40,9 @@ namespace UnityEngine
             return (float)Math.Pow(f, p);
         }
 
-        public static float Sin(float f)
-        {
-            return (float)Math.Sin(f);
-        }
-
-        public static float Cos(float f)
-        {
-            return (float)Math.Cos(f);
-        }
-
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp(t, 0f, 1f);
-        }
-
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f, MidpointRounding.ToEven);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
         }
     }
 }

@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -11,7 +10,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -48,7 +46,6 @@ namespace UnityEngine
                 if (loaded == null)
                     return new Store();
                 loaded.ints ??= new Dictionary<string, int>();
-                loaded.floats ??= new Dictionary<string, float>();
                 loaded.strings ??= new Dictionary<string, string>();
                 return loaded;
             }
@@ -59,11 +56,7 @@ namespace UnityEngine
             }
         }
 
-        static readonly JsonSerializerOptions options = new JsonSerializerOptions
-        {
-            WriteIndented = true,
-            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
-        };
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions { WriteIndented = true };
 
         static void Write(Store s)
         {
@@ -82,11 +75,6 @@ namespace UnityEngine
             return Current.ints.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Current.floats.TryGetValue(key, out float value) ? value : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Current.strings.TryGetValue(key, out string value) ? value : defaultValue;
@@ -97,14 +85,6 @@ namespace UnityEngine
             Store s = Current;
             Remove(s, key);
             s.ints[key] = value;
-            Write(s);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Store s = Current;
-            Remove(s, key);
-            s.floats[key] = value;
             Write(s);
         }
 
@@ -119,23 +99,7 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             Store s = Current;
-            return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Store s = Current;
-            Remove(s, key);
-            Write(s);
-        }
-
-        public static void DeleteAll()
-        {
-            Store s = Current;
-            s.ints.Clear();
-            s.floats.Clear();
-            s.strings.Clear();
-            Write(s);
+            return s.ints.ContainsKey(key) || s.strings.ContainsKey(key);
         }
 
         public static void Save()
@@ -146,7 +110,6 @@ namespace UnityEngine
         static void Remove(Store s, string key)
         {
             s.ints.Remove(key);
-            s.floats.Remove(key);
             s.strings.Remove(key);
         }
     }
