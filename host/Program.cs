@@ -165,7 +165,7 @@ public static class Host
 	{
 		string objectName = spec.Contains('/') ? spec.Substring(0, spec.IndexOf('/')) : null;
 		string typeName = spec.Substring(spec.IndexOf('/') + 1);
-		System.Type type = game.GetType(typeName) ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
+		System.Type type = game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(t => t.Name == typeName);
 		if (type == null)
 		{
 			Console.WriteLine("no script " + typeName);
@@ -207,7 +207,7 @@ public static class Host
 			Text text = go.GetComponent<Text>();
 			if (text != null && !string.IsNullOrEmpty(text.text))
 				Console.WriteLine(Path(go.transform) + ": " + text.text);
-			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Assembly == game))
+			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Namespace == null || !m.GetType().Namespace.StartsWith("UnityEngine")))
 				windows.Add(go.name + Markers(go.transform));
 		}
 		foreach (string label in GUI.labels)
