@@ -165,7 +165,7 @@ public static class Host
 	{
 		string objectName = spec.Contains('/') ? spec.Substring(0, spec.IndexOf('/')) : null;
 		string typeName = spec.Substring(spec.IndexOf('/') + 1);
-		System.Type type = game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(t => t.Name == typeName);
+		System.Type type = game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
 		if (type == null)
 		{
 			Console.WriteLine("no script " + typeName);
