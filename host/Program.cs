@@ -183,12 +183,19 @@ public static class Host
 		return null;
 	}
 
+	/// <summary>
+	/// The object of that name that a player could reach (a root, or under an active parent), else the first.
+	/// </summary>
 	public static GameObject Named(string name)
 	{
 		GameObject found = null;
 		foreach (GameObject go in Engine.AllObjects)
 		{
-			if (go.name == name && (found == null || go.activeInHierarchy || go.transform.parent != null && go.transform.parent.gameObject.activeInHierarchy))
+			if (go.name != name)
+				continue;
+			if (go.transform.parent == null || go.transform.parent.gameObject.activeInHierarchy)
+				return go;
+			if (found == null)
 				found = go;
 		}
 		return found;
