@@ -269,71 +269,48 @@ public class SpawnCreature : MonoBehaviour
 
 	void Regrowth()
 	{
-		List<Creature> units = UnitEngine.instance.EnemyUnits;
+		int healed = ChangeLife(playerBuilding, 80, 3);
 		if(playerBuilding)
 		{
-			units = UnitEngine.instance.PlayerUnits;
+			GameEngine.player_HealingDone += healed;
 		}
-		for(int i = 0; i < units.Count; i++)
+		else
 		{
-			if(units[i] == null)
-			{
-				continue;
-			}
-			if(units[i].projectile)
-			{
-				continue;
-			}
-			if(units[i].currentHitPoints <= 0)
-			{
-				continue;
-			}
-			if(Vector3.Distance(units[i].transform.position, transform.position) < 3)
-			{
-				units[i].currentHitPoints += 80;
-				if(playerBuilding)
-				{
-					GameEngine.player_HealingDone += 80;
-				}
-				else
-				{
-					GameEngine.enemy_HealingDone += 80;
-				}
-			}
+			GameEngine.enemy_HealingDone += healed;
 		}
 	}
 
 	void Blight()
 	{
-		List<Creature> units = UnitEngine.instance.PlayerUnits;
+		int dealt = -ChangeLife(!playerBuilding, -blight, float.MaxValue);
 		if(playerBuilding)
 		{
-			units = UnitEngine.instance.EnemyUnits;
+			GameEngine.player_DamageDealt += dealt;
 		}
+		else
+		{
+			GameEngine.enemy_DamageDealt += dealt;
+		}
+	}
+
+	// Adds amount to the hit points of each living unit of a side within range of the building; returns the total.
+	int ChangeLife(bool playerSide, int amount, float range)
+	{
+		List<Creature> units = playerSide ? UnitEngine.instance.PlayerUnits : UnitEngine.instance.EnemyUnits;
+		int total = 0;
 		for(int i = 0; i < units.Count; i++)
 		{
-			if(units[i] == null)
+			if(units[i] == null || units[i].projectile || units[i].currentHitPoints <= 0)
 			{
 				continue;
 			}
-			if(units[i].projectile)
+			if(Vector3.Distance(units[i].transform.position, transform.position) < range)
 			{
-				continue;
-			}
-			if(units[i].currentHitPoints <= 0)
-			{
-				continue;
-			}
-			units[i].currentHitPoints -= blight;
-			if(playerBuilding)
-			{
-				GameEngine.player_DamageDealt += blight;
-			}
-			else
-			{
-				GameEngine.enemy_DamageDealt += blight;
+				units[i].currentHitPoints += amount;
+				total += amount;
 			}
 		}
+		return total;
 	}
 
 	void PowerSource()

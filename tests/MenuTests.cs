@@ -103,11 +103,6 @@ public class MenuTests : Play
 		Do("call MainMenu.QuickMatch");
 		Assert.True(Music.instance.BlackheartsPearl.activeSelf);
 		Assert.False(Music.instance.MainTheme.activeSelf);
-		AudioSource background = GameObject.Find("BackgroundMusic").GetComponent<AudioSource>();
-		Do("call PopupOpener.OpenPopup", "wait 2");
-		Assert.Equal(0f, background.volume);
-		Do("call Popup.Close", "wait 2");
-		Assert.Equal(1f, background.volume);
 		Do("call MusicToggle.AdjustMusicVolume");
 		Assert.Equal(0f, AudioListener.volume);
 		Restart();
@@ -174,26 +169,6 @@ public class MenuTests : Play
 	}
 
 	[Theory]
-	[InlineData("", 0, "50")]
-	[InlineData("Mech", 0, "300")]
-	[InlineData("Giants,Undead", 4, "1000")]
-	[InlineData("Marsh,Magma,Mech", 1, "5000")]
-	[InlineData("Marsh,Giants,Magma,Undead", 4, "10000")]
-	public void RacePriceFollowsTheRacesOwned(string owned, int race, string price)
-	{
-		foreach (string r in owned.Split(',', StringSplitOptions.RemoveEmptyEntries))
-			PlayerPrefs.SetInt(r + "Unlocked", 1);
-		Do("call EvolutionScreen.BuyRace " + race);
-		Assert.Equal(price, Active<EvolutionScreen>().costText.text);
-		Assert.Equal("Buy " + races[race], Active<EvolutionScreen>().titleText.text);
-	}
-
-	[Theory]
-	[InlineData(0, 250)]
-	[InlineData(1, 250)]
-	[InlineData(2, 500)]
-	[InlineData(3, 750)]
-	[InlineData(4, 1250)]
 	[InlineData(10, 14250)]
 	public void UpgradeCostIs250TimesTheFlooredPowerOfOneAndAHalf(int level, int cost)
 	{

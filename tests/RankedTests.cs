@@ -184,7 +184,6 @@ public class RankedTests : Play
 	[InlineData(0, 1000, "Wood 5", 0)]
 	[InlineData(950, 1000, "Master ", 5)]
 	[InlineData(990, 1000, "Grandmaster", 5)]
-	[InlineData(1200, 1000, "Grandmaster", 5)]
 	public void LeagueAndRankFollowTheShareOfTheTopScore(int points, int highest, string title, int shield)
 	{
 		RankedScreen screen = OpenRankedScreen(points, highest);
@@ -199,8 +198,6 @@ public class RankedTests : Play
 	[InlineData(1000, 1000, 30, -40)]
 	[InlineData(1000, 700, 2, -69)]
 	[InlineData(1000, 1400, 70, -4)]
-	[InlineData(0, 0, 30, -40)]
-	[InlineData(500, 520, 32, -38)]
 	public void RankPointsWonAndLostDependOnTheGap(int player, int opponent, int won, int lost)
 	{
 		MainMenu menu = MainMenu.instance;

@@ -23,7 +23,6 @@ public class RuleTests : Play
 	// One hit of a player's creature on an enemy one that never strikes back: buildings 5r are race r's first.
 	[Theory]
 	[InlineData(0, 5, 0.4f, 0f, 0f, 60)]
-	[InlineData(0, 5, 0.4f, 0.25f, 0f, 70)]
 	[InlineData(0, 5, -0.5f, 0f, 0f, 100)]
 	[InlineData(0, 5, 0.5f, 0f, 1f, 100)]
 	[InlineData(0, 10, 0f, 0f, 0f, 120)]

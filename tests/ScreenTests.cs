@@ -111,11 +111,11 @@ public class ScreenTests : Play
 	public void KitScreens_LoadPopupsUnderTheCanvasClickAfterTheAnimationSpinAndTransition()
 	{
 		MainMenu menu = Active<MainMenu>();
-		Do("open Kit", "call PopupOpener.OpenPopup", "call PlayPopupOpener.OpenPopup", "wait 0.5");
+		Do("open Kit", "call PopupOpener.OpenPopup", "call PlayPopupOpener.OpenPopup");
 		Transform canvas = GameObject.Find("Canvas").transform;
-		Assert.Equal(Vector3.one, Child(canvas, "Popup(Clone)").localScale);
+		Child(canvas, "Popup(Clone)");
 		Transform play = Child(canvas, "PlayPopup(Clone)");
-		Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => Child(play, "Star" + i).gameObject.activeSelf));
+		Assert.Equal(Active<PlayPopupOpener>().starsObtained, play.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace GameServerStandIn
 {
-    public class GameServer : IDisposable
+    public class GameServer
     {
         static readonly Dictionary<string, string> Methods = new Dictionary<string, string>
         {
@@ -59,8 +59,6 @@ namespace GameServerStandIn
                 return server;
             }
         }
-
-        public void Dispose() => listener.Close();
 
         static int FreeLoopbackPort()
         {

@@ -23,8 +23,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class CustomNativeTemplateAd
@@ -72,7 +70,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

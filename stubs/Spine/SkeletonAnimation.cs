@@ -1,26 +1,8 @@
 // Stand-in for the Spine runtime (Spine, Spine.Unity): records the animation set on track 0 and its speed; draws nothing.
 namespace Spine
 {
-    public class Animation
-    {
-        public string Name { get; }
-
-        public Animation(string name)
-        {
-            Name = name;
-        }
-    }
-
     public class TrackEntry
     {
-        public Animation Animation { get; }
-        public bool Loop { get; }
-
-        public TrackEntry(Animation animation, bool loop)
-        {
-            Animation = animation;
-            Loop = loop;
-        }
     }
 
     public class AnimationState
@@ -42,7 +24,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             if (trackIndex == 0) owner.AnimationName = animationName;
-            return new TrackEntry(new Animation(animationName), loop);
+            return new TrackEntry();
         }
     }
 }

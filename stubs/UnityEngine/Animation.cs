@@ -1,13 +1,10 @@
-// Stand-in for Unity's Animator and AnimationCurve: the Animator records triggers; the curve interpolates linearly between keys.
+// Stand-in for Unity's Animator and AnimationCurve: the Animator takes triggers; the curve interpolates linearly between keys.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        public string lastTrigger { get; private set; }
-
         public void SetTrigger(string name)
         {
-            lastTrigger = name;
         }
     }
 

@@ -22,9 +22,5 @@ namespace UnityEngine
         {
             Console.WriteLine("OpenURL: " + url);
         }
-
-        public static void Quit()
-        {
-        }
     }
 }

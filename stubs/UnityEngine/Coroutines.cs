@@ -31,11 +31,6 @@ namespace UnityEngine
         {
             get { return done; }
         }
-
-        public virtual float progress
-        {
-            get { return done ? 1f : 0f; }
-        }
     }
 
     public sealed class Coroutine : YieldInstruction

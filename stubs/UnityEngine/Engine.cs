@@ -239,11 +239,6 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.finished);
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-        {
-            return invokes.Exists(e => !e.finished && ReferenceEquals(e.target, target) && e.methodName == methodName);
-        }
-
         // Due invokes run in order of due time; those scheduled during this pass wait for the next frame,
         // repeating ones catch up within the pass.
         static void RunInvokes()

@@ -103,11 +103,6 @@ namespace UnityEngine
             return GUI.TakeClick(text);
         }
 
-        public static void Label(string text, params GUILayoutOption[] options)
-        {
-            GUI.labels.Add(text);
-        }
-
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
         {
             GUI.labels.Add(text);

@@ -5,12 +5,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
-        Backspace,
-        Tab,
-        Return,
-        Escape,
-        Space,
         UpArrow,
         DownArrow,
         RightArrow,

@@ -30,11 +30,6 @@ namespace UnityEngine
             return Math.Abs(value);
         }
 
-        public static int Abs(int value)
-        {
-            return Math.Abs(value);
-        }
-
         public static float Pow(float f, float p)
         {
             return (float)Math.Pow(f, p);

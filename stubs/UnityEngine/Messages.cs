@@ -31,11 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool Has(Component c, string message)
-        {
-            return FindMethod(c.GetType(), message) != null;
-        }
-
         public static void Send(Component c, string message)
         {
             MethodInfo method = FindMethod(c.GetType(), message);

@@ -31,11 +31,6 @@ namespace UnityEngine
             Engine.CancelInvokes(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);

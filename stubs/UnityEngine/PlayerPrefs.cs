@@ -102,11 +102,6 @@ namespace UnityEngine
             return s.ints.ContainsKey(key) || s.strings.ContainsKey(key);
         }
 
-        public static void Save()
-        {
-            Write(Current);
-        }
-
         static void Remove(Store s, string key)
         {
             s.ints.Remove(key);

@@ -14,26 +14,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero
-        {
-            get { return new Vector2(0f, 0f); }
-        }
-
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
-        public static Vector2 operator -(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
         public static bool operator ==(Vector2 a, Vector2 b)
         {
             return a.x == b.x && a.y == b.y;
@@ -76,8 +56,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
-        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
         public static float Distance(Vector3 a, Vector3 b)
@@ -104,11 +82,6 @@ namespace UnityEngine
         }
 
         public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }

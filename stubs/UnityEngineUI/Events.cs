@@ -13,11 +13,6 @@ namespace UnityEngine.Events
             listeners.Add(listener);
         }
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         public void Invoke()
         {
             foreach (Action listener in listeners.ToArray()) listener();
@@ -31,11 +26,6 @@ namespace UnityEngine.Events
         public void AddListener(Action<T> listener)
         {
             listeners.Add(listener);
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
         }
 
         public void Invoke(T arg)

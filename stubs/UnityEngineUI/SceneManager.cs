@@ -9,11 +9,6 @@ namespace UnityEngine.SceneManagement
         public static Action<int> sceneLoader;
         public static List<string> sceneNames = new List<string>();
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadSceneAsync(sceneBuildIndex);
-        }
-
         public static void LoadScene(string sceneName)
         {
             LoadSceneAsync(sceneName);
