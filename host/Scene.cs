@@ -363,6 +363,7 @@ public static class Scene
 			building.creature = creatures[i].gameObject;
 			building.spawnInterval = 5f + cost / 150f;
 			building.cost = cost;
+			building.buildingIndex = i;
 			Creature structure = Script<Creature>(building.gameObject);
 			With<Image>("Glow", building.transform);
 			structure.hitpoints = structure.currentHitPoints = 400 + 2 * cost;
@@ -375,7 +376,10 @@ public static class Scene
 
 		Script<Ability_HealingAura>(creatures[1].gameObject);
 		Script(game.GetType("Ability_Evolution"), creatures[2].gameObject);
-		Script<Ability_Toads>(creatures[4].gameObject).CreatureToSpawn = creatures[0].gameObject;
+		// Marsh building 5's toads come with the match's SummonToad upgrade.
+		Ability_Toads toads = Script<Ability_Toads>(creatures[4].gameObject);
+		toads.CreatureToSpawn = creatures[0].gameObject;
+		toads.enabled = false;
 		Script<Ability_Charge>(creatures[6].gameObject).range = 5f;
 		Ability_StormStrike storm = Script<Ability_StormStrike>(creatures[7].gameObject);
 		storm.Cooldown = 5f;

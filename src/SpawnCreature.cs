@@ -7,6 +7,8 @@ public class SpawnCreature : MonoBehaviour
 	public float spawnInterval;
 	public Creature structure;
 	public int cost;
+	// Its place in ConstructBuilding.buildingPrefabs: Marsh's buildings 1 to 5 are 0 to 4.
+	public int buildingIndex;
 	public static int layerOrder;
 
 	bool playerBuilding;
@@ -14,6 +16,7 @@ public class SpawnCreature : MonoBehaviour
 	float evilTwinChance;
 	int blight;
 	float powerSource;
+	float rampantFlames;
 
 	void Start()
 	{
@@ -53,7 +56,7 @@ public class SpawnCreature : MonoBehaviour
 				structure.armor += talents.Magma_BuildingArmorPercent();
 				structure.spikesOverTime += talents.Magma_BuildingDOTSpikes();
 				structure.fireballSummonChance += talents.Magma_BuildingFireBallPercent();
-				spawnInterval *= 1f - talents.Magma_RampantFlames();
+				rampantFlames = talents.Magma_RampantFlames();
 			}
 			if(body.undeadType)
 			{
@@ -79,7 +82,7 @@ public class SpawnCreature : MonoBehaviour
 			}
 		}
 
-		InvokeRepeating("Spawn", 1, spawnInterval);
+		Invoke("Spawn", 1);
 	}
 
 	void Update()
@@ -120,6 +123,10 @@ public class SpawnCreature : MonoBehaviour
 		{
 			SpawnUnit(UnitEngine.instance.fireball);
 		}
+
+		// Rampant Flames shortens each next summon; the player's summon rate upgrades count on top.
+		spawnInterval *= 1f - rampantFlames;
+		Invoke("Spawn", spawnInterval / (1f + 0.04f * SummonRateUpgrades()));
 	}
 
 	public void PlayerSpawnSpaceMech()
@@ -151,7 +158,72 @@ public class SpawnCreature : MonoBehaviour
 		unit.sortingOrder = siblingIndex * 1000 + layerOrder;
 
 		ApplyTalents(unit);
+		if(playerBuilding)
+		{
+			ApplyUpgrades(unit);
+		}
 		return unit;
+	}
+
+	// The match's upgrades (Upgrades) of the player's Marsh buildings 1 to 5. A level is one step of the matching Marsh
+	// talent: summon rate 4%, attack 5%, hit points 32, venom 6% of the damage.
+	int SummonRateUpgrades()
+	{
+		if(!playerBuilding)
+		{
+			return 0;
+		}
+		if(buildingIndex == 0)
+		{
+			return Upgrades.Marsh_01_SummonRate;
+		}
+		if(buildingIndex == 1)
+		{
+			return Upgrades.Marsh_02_SummonRate;
+		}
+		if(buildingIndex == 3)
+		{
+			return Upgrades.Marsh_04_SummonRate;
+		}
+		return 0;
+	}
+
+	void ApplyUpgrades(Creature unit)
+	{
+		int attack = 0;
+		int hitPoints = 0;
+		if(buildingIndex == 0)
+		{
+			attack = Upgrades.Marsh_01_Attack;
+		}
+		else if(buildingIndex == 1)
+		{
+			hitPoints = Upgrades.Marsh_02_HitPoints;
+		}
+		else if(buildingIndex == 2)
+		{
+			hitPoints = Upgrades.Marsh_03_HitPoints;
+			if(Upgrades.Marsh_03_Venom)
+			{
+				unit.venom += unit.damage * 0.06f;
+			}
+		}
+		else if(buildingIndex == 3)
+		{
+			hitPoints = Upgrades.Marsh_04_HitPoints;
+			attack = Upgrades.Marsh_04_Attack;
+		}
+		else if(buildingIndex == 4)
+		{
+			hitPoints = Upgrades.Marsh_05_HitPoints;
+			attack = Upgrades.Marsh_05_Attack;
+			if(Upgrades.Marsh_05_SummonToad)
+			{
+				unit.GetComponent<Ability_Toads>().enabled = true;
+			}
+		}
+		AddLife(unit, 0, 32 * hitPoints);
+		unit.damage = (int)(unit.damage * (1f + 0.05f * attack));
 	}
 
 	void ApplyTalents(Creature unit)

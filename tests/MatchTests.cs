@@ -48,6 +48,23 @@ public class MatchTests : Play
 	}
 
 	[Fact]
+	public void AnUpgradeBoughtInAMatchShowsInTheNextCreatureOfItsBuilding()
+	{
+		StartQuickMatch();
+		ComputerPlayer.instance.gameObject.SetActive(false);
+		GameEngine.playerGold = 1000;
+		Build(0, "MarshBuilding1");
+		Do("wait 1.1");
+		Creature prefab = ConstructBuilding.PlayerBuildings[0].creature.GetComponent<Creature>();
+		Creature first = UnitEngine.instance.PlayerUnits.Single();
+		Do("call Upgrades.SelectUpgrade 3", "call Upgrades.Upgrade", "wait 7.3");
+		Creature next = UnitEngine.instance.PlayerUnits.Last();
+		Assert.NotSame(first, next);
+		Assert.Equal((int)(prefab.hitpoints * MapStrengthWeakness.playerMapLifeChange), first.hitpoints);
+		Assert.Equal((int)((prefab.hitpoints + 32) * MapStrengthWeakness.playerMapLifeChange), next.hitpoints);
+	}
+
+	[Fact]
 	public void DestroyedBuildingFreesItsTile()
 	{
 		StartQuickMatch();

@@ -32,7 +32,8 @@ public abstract class Play : IDisposable
 		Start();
 	}
 
-	// A new run: no subscribers left on static events or on the ad singleton by the scripts of an earlier boot.
+	// A new run: no subscribers left on static events or on the ad singleton by the scripts of an earlier boot, and no
+	// match upgrades bought.
 	static void Start()
 	{
 		Engine.Reset();
@@ -40,6 +41,9 @@ public abstract class Play : IDisposable
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
 					f.SetValue(null, null);
+		foreach (FieldInfo f in typeof(Upgrades).GetFields())
+			if (f.Name.StartsWith("Marsh_"))
+				f.SetValue(null, Activator.CreateInstance(f.FieldType));
 		typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Host.Boot();
 	}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,25 @@ public class RuleTests : Play
 		int hp = b.currentHitPoints;
 		Do("wait 1.3");
 		Assert.Equal(loss, hp - b.currentHitPoints);
+	}
+
+	[Fact]
+	public void RampantFlamesShortensTheSummonTimeSummonBySummon()
+	{
+		Do("call EvolutionScreen.BuyRace 2", "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch", "call RaceData.SelectRace 2", "call InitiateGame.StartBlackheartsPearl");
+		SaveLoadHandler.instance.data.MagmaFortificationTalents[17] = true;
+		ComputerPlayer.instance.gameObject.SetActive(false);
+		Do("call 0/BuildingLocation.SetSelection", "call 0/BuildingLocation.SetSelection", "call MagmaBuilding0/BuildingToBuild.SelectBuilding", "call ConstructBuilding.Build");
+		List<float> summons = new List<float>();
+		while (summons.Count < 4)
+		{
+			int count = UnitEngine.instance.PlayerUnits.Count;
+			Do("wait 0.02");
+			if (UnitEngine.instance.PlayerUnits.Count > count)
+				summons.Add(Time.time);
+		}
+		float[] gaps = { summons[1] - summons[0], summons[2] - summons[1], summons[3] - summons[2] };
+		Assert.True(gaps[0] > gaps[1] && gaps[1] > gaps[2], string.Join(", ", gaps));
 	}
 
 	[Fact]
