@@ -6,6 +6,7 @@ using System.Reflection;
 using GameServerStandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -121,7 +122,11 @@ public static class Host
 		{
 			object[] values = new object[args.Length];
 			for (int i = 0; i < args.Length; i++)
+			{
 				values[i] = Argument(args[i], method.GetParameters()[i].ParameterType, component.transform);
+				if (values[i] == null)
+					return;
+			}
 			method.Invoke(component, values);
 		}
 		catch (TargetInvocationException e)
@@ -135,10 +140,18 @@ public static class Host
 	}
 
 	/// <summary>
-	/// A number or word, a button's own object ("talent/slot" under the screen), or a pointer button.
+	/// A number or word, a button's own object ("talent/slot" under the screen), a pointer button, or a product: a
+	/// purchase of that id through the store, null when the store does not hand it over.
 	/// </summary>
 	static object Argument(string arg, System.Type type, Transform screen)
 	{
+		if (type == typeof(Product))
+		{
+			Product product = Store.Purchase(arg, out PurchaseFailureReason failure);
+			if (product == null)
+				Console.WriteLine("store: " + failure);
+			return product;
+		}
 		if (type == typeof(GameObject))
 			return screen.GetComponentsInChildren<Transform>().First(t => (Path(t) + "/").EndsWith("/" + arg + "/")).gameObject;
 		if (type == typeof(PointerEventData))

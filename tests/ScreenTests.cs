@@ -66,8 +66,18 @@ public class ScreenTests : Play
 		Do("open Shop", "wait 0.2");
 		Assert.Equal(new[] { 0, 1 }, Enumerable.Range(0, 28).Where(i => Deals()[i]));
 
-		Active<Shop>().MakePurchase(new Product("kingdomwars.0.99.goldgem.combopack2"));
-		Do("wait 0.2");
+		string deal = Store.catalogue.Single(p => p.id.EndsWith(".goldgem.combopack2") && p.id.Contains(".0.99.")).id;
+		Do("call Shop.MakePurchase " + deal);
+		Assert.Equal((100, 3), (Currency.gold, Currency.gems));
+		Store.paid = true;
+		try
+		{
+			Do("call Shop.MakePurchase " + deal, "wait 0.2");
+		}
+		finally
+		{
+			Store.paid = false;
+		}
 
 		ShopDeals deals = Active<ShopDeals>();
 		Assert.Equal((1100, 228), (Currency.gold, Currency.gems));

@@ -1,10 +1,12 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): keeps the product catalogue; nothing is ever sold or paid.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the catalogue Shop builds is the store's, and the store answers unpaid.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
+
+    public enum PurchaseFailureReason { PaymentDeclined, ProductUnavailable }
 
     public interface IPurchasingModule
     {
@@ -46,12 +48,10 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; }
-        public ProductType type { get; }
 
-        public ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
@@ -59,25 +59,44 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; }
 
-        public Product(string id)
+        internal Product(ProductDefinition definition)
         {
-            definition = new ProductDefinition(id, ProductType.Consumable);
+            this.definition = definition;
         }
     }
 
     public class ConfigurationBuilder
     {
-        public List<ProductDefinition> products { get; } = new List<ProductDefinition>();
+        readonly List<ProductDefinition> products = new List<ProductDefinition>();
 
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
         {
-            return new ConfigurationBuilder();
+            ConfigurationBuilder builder = new ConfigurationBuilder();
+            Store.catalogue = builder.products;
+            return builder;
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
+        }
+    }
+
+    /// <summary>
+    /// The store: its catalogue is what the last ConfigurationBuilder was given. A purchase of an id in it is answered
+    /// unpaid, so no Product is handed over; only a test's own call sets paid.
+    /// </summary>
+    public static class Store
+    {
+        public static List<ProductDefinition> catalogue = new List<ProductDefinition>();
+        public static bool paid;
+
+        public static Product Purchase(string id, out PurchaseFailureReason failure)
+        {
+            ProductDefinition definition = catalogue.Find(p => p.id == id);
+            failure = definition == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined;
+            return definition != null && paid ? new Product(definition) : null;
         }
     }
 }
