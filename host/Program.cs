@@ -67,10 +67,11 @@ public static class Host
 			case "open":
 			case "close":
 				GameObject window = Named(rest);
+				bool open = words[0] == "open";
 				if (window == null)
 					Console.WriteLine("no object named " + rest);
-				else
-					window.SetActive(words[0] == "open");
+				else if (!Press(window, "SetActive", new object[] { open }, true))
+					window.SetActive(open);
 				break;
 			case "key":
 				Input.PressKey(Enum.Parse<KeyCode>(rest));
@@ -96,7 +97,8 @@ public static class Host
 	}
 
 	/// <summary>
-	/// "Type.Method" or "name/Type.Method": a button wired to that handler.
+	/// "Type.Method" or "name/Type.Method": a click on the button wired to that handler, or the handler itself where the
+	/// scene wires no button to it.
 	/// </summary>
 	static void Call(string handler, string[] args)
 	{
@@ -127,7 +129,8 @@ public static class Host
 				if (values[i] == null)
 					return;
 			}
-			method.Invoke(component, values);
+			if (!Press(component, name, values, false))
+				method.Invoke(component, values);
 		}
 		catch (TargetInvocationException e)
 		{
@@ -137,6 +140,50 @@ public static class Host
 		{
 			Console.WriteLine("bad argument for " + handler + ": " + e.Message);
 		}
+	}
+
+	/// <summary>
+	/// A click on a button the scene wires to that handler with these arguments (and to nothing else, for a menu
+	/// button alone), where a player's finger could reach one: it is shown and no cover lies on it; else refused in one
+	/// line. False when no button is wired to it.
+	/// </summary>
+	static bool Press(UnityEngine.Object target, string method, object[] args, bool alone)
+	{
+		List<Button> wired = new List<Button>();
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			Button button = go.GetComponent<Button>();
+			if (button == null || alone && button.onClick.GetPersistentEventCount() != 1)
+				continue;
+			for (int i = 0; i < button.onClick.GetPersistentEventCount(); i++)
+			{
+				if (button.onClick.GetPersistentTarget(i) == target && button.onClick.GetPersistentMethodName(i) == method && button.onClick.GetPersistentArguments(i).SequenceEqual(args))
+					wired.Add(button);
+			}
+		}
+		if (wired.Count == 0)
+			return false;
+		Button free = wired.FirstOrDefault(b => Refusal(b) == null);
+		if (free == null)
+			Console.WriteLine(Refusal(wired[0]));
+		else
+			free.onClick.Invoke();
+		return true;
+	}
+
+	static string Refusal(Button button)
+	{
+		if (!button.gameObject.activeInHierarchy)
+			return "refused: " + Path(button.transform) + " is not shown";
+		foreach ((GameObject cover, Transform under) in Scene.covers)
+		{
+			for (Transform t = button.transform; t != null; t = t.parent)
+			{
+				if (t == under && cover.activeInHierarchy)
+					return "refused: " + Path(button.transform) + " is covered by " + cover.name;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>
@@ -160,18 +207,26 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Typing into an InputField, or choosing a Dropdown entry by its number or text.
+	/// Typing into an InputField, choosing a Dropdown entry by its number or text, or dragging a Scrollbar to a value.
 	/// </summary>
 	static void Type(string field, string text)
 	{
 		Component component = Target(field.Substring(0, field.LastIndexOf('.')));
 		if (component == null)
 			return;
-		object value = component.GetType().GetField(field.Substring(field.LastIndexOf('.') + 1)).GetValue(component);
+		FieldInfo info = component.GetType().GetField(field.Substring(field.LastIndexOf('.') + 1));
+		if (info == null)
+		{
+			Console.WriteLine("no field " + field);
+			return;
+		}
+		object value = info.GetValue(component);
 		if (value is InputField input)
 			input.text = text;
 		else if (value is Dropdown dropdown)
 			dropdown.value = int.TryParse(text, out int index) ? index : dropdown.options.FindIndex(o => o.text == text);
+		else if (value is Scrollbar scrollbar)
+			scrollbar.value = float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
 	static Component Target(string spec)
@@ -215,7 +270,8 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Each active Text with its object's path, the labels OnGUI drew, then the active windows.
+	/// Each active Text and InputField with its object's path, the labels OnGUI drew, the music that plays, then the
+	/// active windows: the scene's top objects that hold a game script or that a script switched on.
 	/// </summary>
 	static void Show()
 	{
@@ -224,26 +280,34 @@ public static class Host
 		{
 			if (!go.activeInHierarchy)
 				continue;
-			Text text = go.GetComponent<Text>();
-			if (text != null && !string.IsNullOrEmpty(text.text))
-				Console.WriteLine(Path(go.transform) + ": " + text.text);
-			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Namespace == null || !m.GetType().Namespace.StartsWith("UnityEngine")))
+			string text = go.GetComponent<Text>()?.text ?? go.GetComponent<InputField>()?.text;
+			if (!string.IsNullOrEmpty(text))
+				Console.WriteLine(Path(go.transform) + ": " + text);
+			if (go.transform.parent != null && go.transform.parent.parent == null && go.GetComponent<AudioSource>() == null
+				&& (Scene.builtOff.Contains(go) || go.GetComponents<MonoBehaviour>().Any(m => m.GetType().Namespace == null || !m.GetType().Namespace.StartsWith("UnityEngine"))))
 				windows.Add(go.name + Markers(go.transform));
 		}
 		foreach (string label in GUI.labels)
 			Console.WriteLine("gui: " + label);
+		if (Music.instance != null)
+		{
+			string track = string.Join(", ", Music.instance.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+			AudioSource background = GameObject.Find("BackgroundMusic").GetComponent<AudioSource>();
+			Console.WriteLine("music: " + track + ", volume " + AudioListener.volume + ", background " + background.volume.ToString("0.##", CultureInfo.InvariantCulture));
+		}
 		Console.WriteLine("windows: " + string.Join(", ", windows));
 	}
 
 	/// <summary>
-	/// The blank markers and dialogs a window's script has switched on (an error, a sold-out sign...).
+	/// What a window's script has switched on: markers, dialogs and buttons built off (an error, a sold-out sign, the
+	/// intro of a map...).
 	/// </summary>
 	static string Markers(Transform window)
 	{
 		List<string> on = new List<string>();
 		foreach (Transform child in window)
 		{
-			if (child.gameObject.activeSelf && child.childCount == 0 && child.gameObject.GetComponents<Component>().Length == 1)
+			if (child.gameObject.activeSelf && Scene.builtOff.Contains(child.gameObject))
 				on.Add(child.name);
 		}
 		return on.Count == 0 ? "" : " [" + string.Join(", ", on) + "]";

@@ -20,6 +20,10 @@ public static class Scene
 	static readonly List<Component> scripts = new List<Component>();
 	// Built active so Awake sets their instance (read before they are first shown), hidden once the scene is up.
 	static readonly List<GameObject> wakeThenHide = new List<GameObject>();
+	// Objects the scene builds switched off: what a script shows when they are on.
+	public static readonly HashSet<GameObject> builtOff = new HashSet<GameObject>();
+	// What the screens lay over buttons: while a cover is active, nothing under the object it lies on can be pressed.
+	public static readonly List<(GameObject cover, Transform under)> covers = new List<(GameObject, Transform)>();
 
 	static readonly string[] races = { "Marsh", "Giants", "Magma", "Undead", "Mech" };
 	static readonly string[] maps = { "AncientRuins", "MoltenCore", "SaharaDesert", "BlackheartsPearl", "Graveyard", "LostCityOfAtlantis", "CanyonsOfTime", "MechazoneCity", "Goldenvale" };
@@ -53,6 +57,8 @@ public static class Scene
 		}
 		scripts.Clear();
 		wakeThenHide.Clear();
+		builtOff.Clear();
+		covers.Clear();
 		Engine.BeginScene();
 		if (index == 0)
 			Add<LoadingScreen>("LoadingScreen", null);
@@ -99,14 +105,14 @@ public static class Scene
 		foreach (Type t in new[] { typeof(EndgameStats), typeof(RewardDialog), typeof(RankedDialog), typeof(MapStrengthWeakness) })
 			wakeThenHide.Add(Add(t, t.Name, canvas).gameObject);
 
-		BuildMainMenu(canvas, land, raceData, ig);
-		BuildScreens(canvas, ig);
+		MainMenu menu = BuildMainMenu(canvas, land, raceData, ig);
+		BuildScreens(canvas, ig, menu);
 		BuildKit(canvas, prefabs);
 		BuildBattlefield(ig, cb, prefabs, playerLives, enemyLives);
 		BuildEffects(canvas);
 	}
 
-	static void BuildMainMenu(Transform canvas, Transform land, RaceData raceData, InitiateGame ig)
+	static MainMenu BuildMainMenu(Transform canvas, Transform land, RaceData raceData, InitiateGame ig)
 	{
 		MainMenu menu = Add<MainMenu>("MainMenu", canvas);
 		menu.Land = land;
@@ -114,7 +120,13 @@ public static class Scene
 		for (int i = 0; i < 3; i++)
 			menu.backgrounds.Add(With<Image>("Background" + i, menu.transform).gameObject);
 		menu.tutorial = Obj("Tutorial", canvas, false);
-		Add<Ads>("Ads", menu.transform);
+		Wire(Obj("QuickMatchButton", menu.transform), menu, "QuickMatch");
+		Wire(Obj("RankedButton", menu.transform), menu, "RankedGame");
+		// The video button, under its cooldown cover.
+		Ads ads = Add<Ads>("Ads", menu.transform);
+		ads.AdVideoButton = Wire(Obj("AdVideoButton", ads.transform, false), ads, "AD_VIDEO_BUTTON").gameObject;
+		ads.unavailable = Obj("unavailable", ads.transform, false);
+		Cover(ads.unavailable, ads.AdVideoButton);
 		MusicToggle musicToggle = Add<MusicToggle>("MusicToggle", menu.transform);
 		Toggle toggle = musicToggle.gameObject.AddComponent<Toggle>();
 		toggle.onValueChanged.AddListener(on => musicToggle.AdjustMusicVolume());
@@ -122,6 +134,7 @@ public static class Scene
 		// The race picker a new player gets: the evolution screen's race purchase on its own window.
 		EvolutionScreen picker = Add<EvolutionScreen>("NewPlayerSelectRace", canvas, false);
 		menu.newPlayerSelectRace = picker.gameObject;
+		Cover(picker.gameObject, menu.gameObject);
 
 		AncientRuins_IntroAnim intro = Add<AncientRuins_IntroAnim>("MapIntro", canvas, false);
 		menu.MapIntro = ig.MapIntro = intro.gameObject;
@@ -142,8 +155,7 @@ public static class Scene
 			GameObject window = Obj("Intro_" + maps[i], intro.transform, false);
 			typeof(InitiateGame).GetField("Intro_" + maps[i]).SetValue(ig, window);
 			typeof(MainMenu).GetField(maps[i], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase).SetValue(menu, window);
-			MethodInfo start = typeof(InitiateGame).GetMethod("Start" + maps[i]);
-			Clickable("Play", window.transform, () => start.Invoke(ig, null));
+			Wire(Obj("Play", window.transform), ig, "Start" + maps[i]);
 		}
 		menu.RankedWindows = ig.RankedWindows = Obj("RankedWindows", intro.transform, false);
 		menu.RankedEnemyPlayerSelectionWindow = Obj("RankedEnemyPlayerSelectionWindow", menu.RankedWindows.transform, false);
@@ -152,9 +164,10 @@ public static class Scene
 			int opponent = i;
 			Clickable("Opponent" + i, menu.RankedEnemyPlayerSelectionWindow.transform, () => menu.SelectPlayerForRanked(opponent));
 		}
+		return menu;
 	}
 
-	static void BuildScreens(Transform canvas, InitiateGame ig)
+	static void BuildScreens(Transform canvas, InitiateGame ig, MainMenu menu)
 	{
 		Add<EvolutionScreen>("EvolutionScreen", canvas, false);
 		for (int r = 0; r < treeRaces.Length; r++)
@@ -177,11 +190,18 @@ public static class Scene
 		BetWindow bets = Add<BetWindow>("BetWindow", canvas, false);
 		BrawlBuildingSelector draft = Add<BrawlBuildingSelector>("BrawlBuildingSelector", canvas, false);
 		draft.BetWindow = bets.gameObject;
+		Wire(Obj("BrawlButton", menu.transform), draft.gameObject, "SetActive", true);
+		// The draft's start, greyed out until five buildings are drafted, starts the brawl and closes the draft.
+		Button start = Wire(Obj("StartButton", draft.transform), draft, "StartGame");
+		start.onClick.AddPersistentListener(menu, "Brawl");
+		start.onClick.AddPersistentListener(draft.gameObject, "SetActive", false);
+		draft.GreyOut = Obj("GreyOut", draft.transform, false);
+		Cover(draft.GreyOut, start.gameObject);
 		ig.StartingGold = Add<StartingGoldGenerator>("StartingGoldGenerator", canvas, false).gameObject;
 	}
 
-	// A talent tree: its selectors, locks and cost labels (a Text each), and a button per slot under an object named
-	// after the talent it holds, as Select reads them.
+	// A talent tree: its cost labels (a Text each), a button per slot under an object named after the talent it holds,
+	// as Select reads them, each under its lock, and the evolve button.
 	static void BuildTree(Type type, Transform canvas)
 	{
 		Component tree = Add(type, type.Name, canvas, false);
@@ -189,12 +209,16 @@ public static class Scene
 		for (int i = 0; i < 18; i++)
 			costLabels.Add(With<Text>("CostLabels" + i, tree.transform, false).gameObject);
 		type.GetField("CostLabels").SetValue(tree, costLabels);
-		MethodInfo select = type.GetMethod("Select");
+		List<GameObject> locks = new List<GameObject>();
 		for (int slot = 0; slot < 18; slot++)
 		{
 			Button node = With<Button>(slot.ToString(), Obj(talentAtSlot[slot].ToString(), tree.transform).transform);
-			node.onClick.AddListener(() => select.Invoke(tree, new object[] { node.gameObject }));
+			node.onClick.AddPersistentListener(tree, "Select", node.gameObject);
+			locks.Add(Obj("Locks" + slot, tree.transform, false));
+			Cover(locks[slot], node.gameObject);
 		}
+		type.GetField("Locks").SetValue(tree, locks);
+		type.GetField("EvolveButton").SetValue(tree, Wire(Obj("EvolveButton", tree.transform, false), tree, "Evolve").gameObject);
 	}
 
 	static void BuildKit(Transform canvas, Transform prefabs)
@@ -292,8 +316,13 @@ public static class Scene
 		ig.unitEngine = units.gameObject;
 		ig.computerPlayer = computer.gameObject;
 
-		engine.singleCoin = Add<CoinSingle>("Coin", prefabs).gameObject;
-		engine.pileOfCoins = Add<CoinPile>("CoinPile", prefabs).gameObject;
+		// A coin's button collects it and hides it.
+		CoinSingle coin = Add<CoinSingle>("Coin", prefabs);
+		Wire(coin.gameObject, coin, "CollectCoin").onClick.AddPersistentListener(coin.gameObject, "SetActive", false);
+		engine.singleCoin = coin.gameObject;
+		CoinPile pile = Add<CoinPile>("CoinPile", prefabs);
+		Wire(pile.gameObject, pile, "CollectCoin").onClick.AddPersistentListener(pile.gameObject, "SetActive", false);
+		engine.pileOfCoins = pile.gameObject;
 		foreach (string effect in new[] { "stormStrikeAnim", "immolation", "SecondWind", "damage", "death", "deathEnemy" })
 			typeof(UnitEngine).GetField(effect).SetValue(units, Obj(effect, prefabs));
 		units.spaceMech = CreaturePrefab("SpaceMech", prefabs, 4, 600).gameObject;
@@ -437,7 +466,10 @@ public static class Scene
 		Script<FadeInRed>(With<Image>("FadeInRed", t).gameObject).max = 0.6f;
 		ParallaxController parallax = Add<ParallaxController>("Parallax", t);
 		parallax.middleComponent = Add<ParallaxMiddle>("Middle", parallax.transform).gameObject;
+		foreach (string layer in new[] { "closeComponent", "moltenCoreClose", "moltenCoreFar", "graveyardClose", "graveyardFar" })
+			typeof(ParallaxController).GetField(layer).SetValue(parallax, Obj(layer, parallax.transform));
 		parallax.scroll = With<Scrollbar>("Scroll", parallax.transform);
+		parallax.scroll.onValueChanged.AddListener(value => parallax.Parallax());
 		Scroller scroller = Add<Scroller>("Scroller", t);
 		scroller.layers = new MeshRenderer[2];
 		scroller.scrollSpeed = new[] { 0.1f, 0.05f };
@@ -473,7 +505,10 @@ public static class Scene
 		if (parent != null)
 			go.transform.SetParent(parent, false);
 		if (!active)
+		{
 			go.SetActive(false);
+			builtOff.Add(go);
+		}
 		return go;
 	}
 
@@ -515,6 +550,21 @@ public static class Scene
 		Button button = With<Button>(name, parent, active);
 		button.onClick.AddListener(onClick);
 		return button;
+	}
+
+	/// <summary>
+	/// A button wired as in the editor to a target's method with its arguments; the host finds it by them.
+	/// </summary>
+	static Button Wire(GameObject go, Object target, string method, params object[] arguments)
+	{
+		Button button = go.AddComponent<Button>();
+		button.onClick.AddPersistentListener(target, method, arguments);
+		return button;
+	}
+
+	static void Cover(GameObject cover, GameObject under)
+	{
+		covers.Add((cover, under.transform));
 	}
 
 	/// <summary>

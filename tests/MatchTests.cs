@@ -85,7 +85,7 @@ public class MatchTests : Play
 		int gold = Currency.gold;
 		for (int i = 0; i < 5; i++)
 			Do("call BrawlBuildingSelector.SelectBuilding " + i);
-		Do("call BrawlBuildingSelector.StartGame", "close BrawlBuildingSelector", "call MainMenu.Brawl");
+		Do("call BrawlBuildingSelector.StartGame");
 		Assert.Equal(gold - 100, Currency.gold);
 		Assert.Equal(-1, GameEngine.playerRaceIndex);
 		int cheapest = System.Array.IndexOf(RaceData.Brawl_Buildings, RaceData.Brawl_Buildings.Min());
@@ -119,6 +119,7 @@ public class MatchTests : Play
 		CoinPile pile = Object.FindObjectsOfType<CoinPile>().FirstOrDefault();
 		Do(coin != null ? "call CoinSingle.CollectCoin" : "call CoinPile.CollectCoin");
 		Assert.Equal(gold + (coin != null ? 5 : 20), GameEngine.playerGold);
+		Assert.False(coin != null ? coin.gameObject.activeSelf : pile.gameObject.activeSelf);
 		Do("call Upgrades.SelectUpgrade 0", "call Upgrades.Upgrade");
 		Assert.Equal(gold + (coin != null ? 5 : 20) - Upgrades.GoldCost[0], GameEngine.playerGold);
 		Assert.Equal("AI - " + new[] { "Recruit", "Normal", "Veteran", "Elite" }[InitiateGame.Difficulty], Active<EnemyPlayerNameInGame>().GetComponentInChildren<UnityEngine.UI.Text>().text);

@@ -54,7 +54,7 @@ public class MenuTests : Play
 			"call MarshEvolution_Attack.Select 0/0", "call MarshEvolution_Attack.Evolve", "call MarshEvolution_Attack.Select 1/1");
 		MarshEvolution_Attack tree = Active<MarshEvolution_Attack>();
 		Assert.Equal("2", tree.CostLabels[1].GetComponentInChildren<Text>().text);
-		Do("call MarshEvolution_Attack.Evolve", "call MarshEvolution_Attack.Select 3/2", "call MarshEvolution_Attack.Evolve");
+		Do("call MarshEvolution_Attack.Evolve", "call MarshEvolution_Attack.Select 2/3", "call MarshEvolution_Attack.Evolve");
 		Assert.True(tree.NotEnoughGems.activeSelf);
 		Assert.Equal("0", Currency.instance.gemsText.text);
 		Do("close MarshEvolution_Attack", "close EvolutionScreen");
@@ -83,10 +83,10 @@ public class MenuTests : Play
 	[Fact]
 	public void RewardedVideoPaysPerUnlockedRaceAndShowsTheCooldown()
 	{
-		PlayerPrefs.SetInt("MarshUnlocked", 1);
+		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase");
 		PlayerPrefs.SetInt("MechUnlocked", 1);
 		Do("call Ads.AD_VIDEO_BUTTON");
-		Assert.Equal("180", Currency.instance.goldText.text);
+		Assert.Equal("130", Currency.instance.goldText.text);
 		Assert.Equal("9", Currency.instance.gemsText.text);
 		Assert.Equal("+80", RewardDialog.instance.goldText.text);
 		Assert.True(Ads.instance.unavailable.activeSelf);
@@ -98,9 +98,18 @@ public class MenuTests : Play
 	}
 
 	[Fact]
+	public void ACoveredButtonRefusesTheClickUntilItsCoverIsGone()
+	{
+		Do("call Ads.AD_VIDEO_BUTTON");
+		Assert.Equal(100, Currency.gold);
+		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase", "call Ads.AD_VIDEO_BUTTON", "call Ads.AD_VIDEO_BUTTON");
+		Assert.Equal(90, Currency.gold);
+	}
+
+	[Fact]
 	public void MapTrackPlaysPopupsFadeTheMusicAndTheMuteIsRemembered()
 	{
-		Do("call MainMenu.QuickMatch");
+		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch");
 		Assert.True(Music.instance.BlackheartsPearl.activeSelf);
 		Assert.False(Music.instance.MainTheme.activeSelf);
 		Do("call MusicToggle.AdjustMusicVolume");
@@ -162,7 +171,7 @@ public class MenuTests : Play
 		Do("open EvolutionScreen");
 		Assert.Equal(owned.ToString(), ((Text)typeof(EvolutionScreen).GetField(screenRace + "Level").GetValue(Host.Named("EvolutionScreen").GetComponent<EvolutionScreen>())).text);
 		string tree = screenRace + "Evolution_Survival";
-		Do("open " + tree, "call " + tree + ".Select 17/17");
+		Do("open " + tree, "call " + tree + ".ShowCost 17");
 		Type type = typeof(Data).Assembly.GetType(tree);
 		List<GameObject> labels = (List<GameObject>)type.GetField("CostLabels").GetValue(Host.Named(tree).GetComponent(type));
 		Assert.Equal(cost, labels[17].GetComponentInChildren<Text>().text);

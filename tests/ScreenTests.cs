@@ -174,6 +174,15 @@ public class ScreenTests : Play
 	}
 
 	[Fact]
+	public void Effects_DraggingTheScrollBarMovesEachParallaxLayerByItsFactor()
+	{
+		Do("type ParallaxController.scroll 0.5");
+		ParallaxController parallax = Active<ParallaxController>();
+		Assert.Equal(-1.875f, parallax.middleComponent.transform.position.x, 3);
+		Assert.Equal(-6.25f, parallax.closeComponent.transform.position.x, 3);
+	}
+
+	[Fact]
 	public void BackgroundsDemo_ShowsOneBackgroundAtATimeWrappingBothWays()
 	{
 		Transform demo = GameObject.Find("BackgroundsDemo").transform;

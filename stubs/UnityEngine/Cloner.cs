@@ -1,4 +1,5 @@
-// Stand-in for Unity's Instantiate: deep-clones a GameObject hierarchy, remapping references that point inside it.
+// Stand-in for Unity's Instantiate: deep-clones a GameObject hierarchy, remapping references that point inside it
+// (a UnityEvent's wired targets among them).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -100,6 +101,8 @@ namespace UnityEngine
                 return null;
             if (value is Object obj)
                 return map.TryGetValue(obj, out object clone) ? clone : obj;
+            if (value is Events.UnityEvent click)
+                return click.Copy(v => Remap(v, map));
             if (value is Array array && array.Rank == 1)
             {
                 Array copy = (Array)array.Clone();

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Networking.UnityWebRequest: real HTTP through HttpClient, done synchronously.
+// Stand-in for Unity's UnityEngine.Networking.UnityWebRequest: real HTTP through HttpClient, sent at once and done,
+// as in Unity, on a later frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,8 +53,13 @@ namespace UnityEngine.Networking
         public AsyncOperation SendWebRequest()
         {
             Send();
-            isDone = true;
-            return new UnityWebRequestAsyncOperation { done = true };
+            var operation = new UnityWebRequestAsyncOperation();
+            Engine.EndOfFrame(() =>
+            {
+                isDone = true;
+                operation.done = true;
+            });
+            return operation;
         }
 
         void Send()

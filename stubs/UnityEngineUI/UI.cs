@@ -76,7 +76,20 @@ namespace UnityEngine.UI
 
     public class Scrollbar : MonoBehaviour
     {
-        public float value;
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
+        float current;
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                value = Mathf.Clamp(value, 0f, 1f);
+                if (current == value) return;
+                current = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
     public class Button : MonoBehaviour
