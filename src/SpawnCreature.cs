@@ -158,7 +158,7 @@ public class SpawnCreature : MonoBehaviour
 		unit.sortingOrder = siblingIndex * 1000 + layerOrder;
 
 		ApplyTalents(unit);
-		if(playerBuilding)
+		if(playerBuilding && prefab == creature)
 		{
 			ApplyUpgrades(unit);
 		}
