@@ -74,7 +74,10 @@ public static class Host
 					window.SetActive(open);
 				break;
 			case "key":
-				Input.PressKey(Enum.Parse<KeyCode>(rest));
+				if (Enum.TryParse(rest, out KeyCode key))
+					Input.PressKey(key);
+				else
+					Console.WriteLine("no key " + rest);
 				break;
 			case "click":
 				GUI.Click(rest);

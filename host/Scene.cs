@@ -105,14 +105,14 @@ public static class Scene
 		foreach (Type t in new[] { typeof(EndgameStats), typeof(RewardDialog), typeof(RankedDialog), typeof(MapStrengthWeakness) })
 			wakeThenHide.Add(Add(t, t.Name, canvas).gameObject);
 
-		MainMenu menu = BuildMainMenu(canvas, land, raceData, ig);
+		MainMenu menu = BuildMainMenu(canvas, land, raceData, ig, music);
 		BuildScreens(canvas, ig, menu);
 		BuildKit(canvas, prefabs);
 		BuildBattlefield(ig, cb, prefabs, playerLives, enemyLives);
 		BuildEffects(canvas);
 	}
 
-	static MainMenu BuildMainMenu(Transform canvas, Transform land, RaceData raceData, InitiateGame ig)
+	static MainMenu BuildMainMenu(Transform canvas, Transform land, RaceData raceData, InitiateGame ig, Music music)
 	{
 		MainMenu menu = Add<MainMenu>("MainMenu", canvas);
 		menu.Land = land;
@@ -138,7 +138,9 @@ public static class Scene
 
 		AncientRuins_IntroAnim intro = Add<AncientRuins_IntroAnim>("MapIntro", canvas, false);
 		menu.MapIntro = ig.MapIntro = intro.gameObject;
-		ig.ExitButton = Clickable("ExitButton", intro.transform, () => ig.HideAll(), false).gameObject;
+		Button exit = Wire(Obj("ExitButton", intro.transform, false), ig, "HideAll");
+		exit.onClick.AddPersistentListener(music, "SetMusic_MainTheme");
+		ig.ExitButton = exit.gameObject;
 		Dropdown difficulty = With<Dropdown>("Difficulty", intro.transform);
 		foreach (string level in new[] { "Recruit", "Normal", "Veteran", "Elite" })
 			difficulty.options.Add(new Dropdown.OptionData(level));

@@ -112,6 +112,9 @@ public class MenuTests : Play
 		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch");
 		Assert.True(Music.instance.BlackheartsPearl.activeSelf);
 		Assert.False(Music.instance.MainTheme.activeSelf);
+		Do("call InitiateGame.HideAll");
+		Assert.True(Music.instance.MainTheme.activeSelf);
+		Assert.False(Music.instance.BlackheartsPearl.activeSelf);
 		Do("call MusicToggle.AdjustMusicVolume");
 		Assert.Equal(0f, AudioListener.volume);
 		Restart();
