@@ -32,10 +32,10 @@ public class Ability_MechLightning : MonoBehaviour
 	{
 		if (this.playerAbility)
 		{
-			// The list also holds this creature, so it can pick itself when it is first in range.
+			// The list also holds this creature, which is passed over so an ally gets the zap.
 			for (int i = 0; i < UnitEngine.instance.PlayerUnits.Count; i++)
 			{
-				if (!UnitEngine.instance.PlayerUnits[i].projectile)
+				if (!UnitEngine.instance.PlayerUnits[i].projectile && UnitEngine.instance.PlayerUnits[i] != this.creature)
 				{
 					if (!(UnitEngine.instance.PlayerUnits[i] == null))
 					{
@@ -80,7 +80,7 @@ public class Ability_MechLightning : MonoBehaviour
 		{
 			for (int j = 0; j < UnitEngine.instance.EnemyUnits.Count; j++)
 			{
-				if (!UnitEngine.instance.EnemyUnits[j].projectile)
+				if (!UnitEngine.instance.EnemyUnits[j].projectile && UnitEngine.instance.EnemyUnits[j] != this.creature)
 				{
 					if (!(UnitEngine.instance.EnemyUnits[j] == null))
 					{

@@ -51,7 +51,7 @@ public class Ability_Reanimation : MonoBehaviour
 		this.creature.armor = this.saveArmor;
 		this.ChanceToRessurect = this.saveData;
 		this.creature.animation.AnimationState.ClearTracks();
-		this.creature.animation.name = "Stand_1";
+		this.creature.animation.AnimationState.SetAnimation(0, "Stand_1", true);
 	}
 
 	private Creature creature;

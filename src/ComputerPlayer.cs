@@ -254,7 +254,7 @@ public class ComputerPlayer : MonoBehaviour
             };
 
             // toSort keeps the unsorted costs so each sorted cost can be mapped back to its
-            // building id. If two costs are equal, IndexOf returns the first match for both.
+            // building id. A matched cost is struck out, so two equal costs map to both buildings.
             List<int> toSort = new List<int>(corressStr);
             List<int> sortedList = new List<int>(RaceData.ComputerBrawl_Buildings);
             sortedList.Sort();
@@ -262,14 +262,13 @@ public class ComputerPlayer : MonoBehaviour
             // the tier loops expect.
             RaceData.ComputerBrawl_Buildings = sortedList.ToArray();
 
-            int[] newArray = new int[]
+            int[] newArray = new int[5];
+            for (int i = 0; i < 5; i++)
             {
-                brawlBuildings[toSort.IndexOf(sortedList[0])],
-                brawlBuildings[toSort.IndexOf(sortedList[1])],
-                brawlBuildings[toSort.IndexOf(sortedList[2])],
-                brawlBuildings[toSort.IndexOf(sortedList[3])],
-                brawlBuildings[toSort.IndexOf(sortedList[4])]
-            };
+                int index = toSort.IndexOf(sortedList[i]);
+                newArray[i] = brawlBuildings[index];
+                toSort[index] = -1;
+            }
 
             brawlBuildings = newArray;
         }
@@ -851,12 +850,12 @@ public class ComputerPlayer : MonoBehaviour
         {
             GameObject newBuilding = null;
 
-            // raceIndex -1 uses raw tier indices. Otherwise building ids are laid out five per
-            // race.
+            // raceIndex -1 takes the building id of that tier from the brawl loadout. Otherwise
+            // building ids are laid out five per race.
             if (raceIndex == -1)
                 newBuilding = ConstructBuilding.instance.ComputerBuild(
                     tile.transform,
-                    nextBuildingIndex,
+                    brawlBuildings[nextBuildingIndex],
                     costs[nextBuildingIndex]
                 );
             else
@@ -929,10 +928,9 @@ public class ComputerPlayer : MonoBehaviour
 
         if (gold >= costs[nextBuildingIndex])
         {
-            // This reserve check adds the reserve instead of subtracting it. Since gold already
-            // covers the cost, it never returns.
+            // When not defending, gold must cover the cost with the reserve kept back.
             if (!defending)
-                if (gold + randomBuildGoldVar < costs[nextBuildingIndex])
+                if (gold - randomBuildGoldVar < costs[nextBuildingIndex])
                     return;
 
             GameObject newBuilding = ConstructBuilding.instance.ComputerBuild(

@@ -238,7 +238,7 @@ public class Creature : MonoBehaviour {
 	public void DoneEnrage()
 	{
 		animation.AnimationState.ClearTracks();
-		animation.name = "Stand_1";
+		animation.AnimationState.SetAnimation(0,"Stand_1",true);
 		readyToAttack = true;
 		StartCoroutine("ChangeAnimSecondWind");
 		Invoke("SecondWindReturnArmor", 0.5f);
@@ -448,7 +448,7 @@ public class Creature : MonoBehaviour {
 	public void AnimationStand()
 	{
 		animation.AnimationState.ClearTracks();
-		animation.name = "Stand_1";
+		animation.AnimationState.SetAnimation(0,"Stand_1",true);
 	}
 
 	void DamageOverTime()
@@ -599,7 +599,7 @@ public class Creature : MonoBehaviour {
 		if(animation.AnimationState != null)
 		{
 			// Picks a random attack clip, so Attack must not be empty.
-			animation.AnimationState.SetAnimation(0, Attack[(int)(UnityEngine.Random.value * Attack.Count)],false);
+			animation.AnimationState.SetAnimation(0, Attack[UnityEngine.Random.Range(0, Attack.Count)],false);
 		}
 
 
@@ -679,9 +679,9 @@ public class Creature : MonoBehaviour {
 					target.currentHitPoints = target.hitpoints;
 
 
-					if(glow != null)
+					if(target.glow != null)
 					{
-						if(glow.color == Color.red)
+						if(target.glow.color == Color.red)
 						{
 							GameEngine.enemy_HealingDone += target.hitpoints;
 						}
@@ -760,7 +760,11 @@ public class Creature : MonoBehaviour {
 			{
 				dam = (int)(dam * COUNTER);
 			}
-			target.currentHitPoints -= dam;
+			// An unanimated target already took its damage above.
+			if(target.animation != null)
+			{
+				target.currentHitPoints -= dam;
+			}
 
 			if(glow != null)
 			{
@@ -853,13 +857,13 @@ public class Creature : MonoBehaviour {
 		}
 
 		// Bash is rolled even on a dodged hit. It adds 0.25s to the target's cooldown, capped at
-		// 2s.
+		// 2s; a cooldown already above 2s is left as it was.
 		if(UnityEngine.Random.value < bash)
 		{
 			target.attackCooldown += 0.25f;
 			if(target.attackCooldown > 2)
 			{
-				target.attackCooldown = 2;
+				target.attackCooldown = Mathf.Max(2, target.attackCooldown - 0.25f);
 			}
 		}
 
@@ -925,6 +929,7 @@ public class Creature : MonoBehaviour {
 
 			target.DeathAnimation();
 			UnitEngine.instance.EnemyUnits.Remove(target);
+			UnitEngine.instance.PlayerUnits.Remove(target);
 			Destroy(target.gameObject, 1.75f);
 		}
 
@@ -969,11 +974,11 @@ public class Creature : MonoBehaviour {
 
 		if(spareParts > 0 && !projectile && mechType)
 		{
-			if(glow.color == Color.red && GameEngine.playerRaceIndex == 4)
+			if(glow.color == Color.red && ComputerPlayer.raceIndex == 4)
 			{
 				ComputerPlayer.gold += 1;
 			}
-			else if(ComputerPlayer.raceIndex == 4)
+			else if(GameEngine.playerRaceIndex == 4)
 			{
 				GameEngine.playerGold += 1;
 			}

@@ -34,6 +34,7 @@ public class DamageEnemy : MonoBehaviour {
 				}
 				GameObject.Destroy(UnitEngine.instance.PlayerUnits[i].gameObject);
 				UnitEngine.instance.PlayerUnits.RemoveAt(i);
+				i--;
 			}
 		}
 	}

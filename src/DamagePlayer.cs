@@ -25,6 +25,7 @@ public class DamagePlayer : MonoBehaviour {
 				}
 				GameObject.Destroy(UnitEngine.instance.EnemyUnits[i].gameObject);
 				UnitEngine.instance.EnemyUnits.Remove(UnitEngine.instance.EnemyUnits[i]);
+				i--;
 			}
 		}
 	}

@@ -1235,14 +1235,13 @@ public class Data
     }
 
     /// <summary>
-    /// Mech crit chance as a fraction, at most 0.3 with all five talents. Index 0 also feeds the
-    /// creature damage bonus above.
+    /// Mech crit chance as a fraction, at most 0.3 with all five talents.
     /// </summary>
     internal float Mech_CriticalStrike()
     {
         float ret = 0;
 
-        if (MechAttackTalents[0])
+        if (MechAttackTalents[1])
         {
             ret += 0.05f;
         }
@@ -1418,7 +1417,7 @@ public class Data
             ret += 0.04f;
         }
 
-        if (MechFortificationTalents[14])
+        if (MechFortificationTalents[12])
         {
             ret += 0.08f;
         }
@@ -1427,8 +1426,7 @@ public class Data
     }
 
     /// <summary>
-    /// Mech building regeneration as a whole number, at most 60. Index 14 also feeds the power
-    /// source bonus above.
+    /// Mech building regeneration as a whole number, at most 60.
     /// </summary>
     internal int Mech_BuildingRegeneration()
     {
@@ -1914,8 +1912,7 @@ public class Data
     }
 
     /// <summary>
-    /// Undead crit chance, at most 0.3. It starts at index 1, while Mech_CriticalStrike starts at
-    /// index 0.
+    /// Undead crit chance, at most 0.3. It starts at index 1, as Mech_CriticalStrike does.
     /// </summary>
     internal float Undead_CriticalStrike()
     {
@@ -2046,11 +2043,11 @@ public class Data
         {
             ret += 50;
         }
-        if (GiantsSurvivalTalents[4])
+        if (GiantsSurvivalTalents[2])
         {
             ret += 100;
         }
-        if (GiantsSurvivalTalents[4])
+        if (GiantsSurvivalTalents[16])
         {
             ret += 100;
         }
@@ -2280,8 +2277,7 @@ public class Data
     }
 
     /// <summary>
-    /// Reads the same three talents and returns the same amounts as Giants_BuildingSpikes, at most
-    /// 0.25.
+    /// Giants building cost reduction as a fraction, at most 0.25.
     /// </summary>
     internal float Giants_BuildingCost()
     {
@@ -2308,15 +2304,15 @@ public class Data
     {
         float ret = 0;
 
-        if (GiantsFortificationTalents[4])
+        if (GiantsFortificationTalents[6])
         {
             ret += 0.1f;
         }
-        if (GiantsFortificationTalents[12])
+        if (GiantsFortificationTalents[14])
         {
             ret += 0.1f;
         }
-        if (GiantsFortificationTalents[9])
+        if (GiantsFortificationTalents[10])
         {
             ret += 0.05f;
         }

@@ -67,8 +67,8 @@ public class MechazoneCityObjective : MonoBehaviour {
 			for(int i = 0 ; i < 3; i++)
 			{
 				// The int overload of Random.Range excludes its upper bound, so indices run 0 to
-				// totalEngage-2.
-				int index = Random.Range (0, totalEngage - 1);
+				// totalEngage-1.
+				int index = Random.Range (0, totalEngage);
 				// Any exception in one pick, such as an empty army, is swallowed so the other
 				// picks and the timer go on.
 				try{

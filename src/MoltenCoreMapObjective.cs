@@ -29,9 +29,8 @@ public class MoltenCoreMapObjective : MonoBehaviour {
 	
 	void Update()
 	{
-		// Fades the flash by 0.01 alpha per frame after an eruption; the exact check for 0 stops
-		// further changes.
-		if(flash.color.a == 0)
+		// Fades the flash by 0.01 alpha per frame after an eruption; once it reaches 0 it stops.
+		if(flash.color.a <= 0)
 		return;
 
 		flash.color = new Color (flash.color.r, flash.color.g, flash.color.b, flash.color.a - 0.01f);

@@ -28,7 +28,7 @@ public class RaceData : MonoBehaviour
     {
         new Race(new string[]{"water", "earth"}, "Marsh"),                   new Race(new string[]{"earth", "fire"}, "Magma"),
         new Race(new string[]{"dark", "dark"}, "Undead"),                    new Race(new string[]{"ice", "beast"}, "Arctic"),
-        new Race(new string[]{"light", "light"}, "Storm"),                   new Race(new string[]{"mech", "mech"}, "Mech"),
+        new Race(new string[]{"lightning", "lightning"}, "Storm"),                   new Race(new string[]{"mech", "mech"}, "Mech"),
         new Race(new string[]{"earth", "beast"}, "Giants"),                  new Race(new string[]{"water", "water"}, "Ocean"),
         new Race(new string[]{"wind", "beast"}, "Beasts" )
     };

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +47,32 @@ public class MatchTests : Play
 		Assert.Same(enemy.transform, theirs.transform.parent);
 		Assert.True(theirs.transform.localScale.x < 0);
 		Assert.Equal((int)(prefab.hitpoints * MapStrengthWeakness.enemyMapLifeChange), theirs.hitpoints);
+	}
+
+	// A talent of the player's race gives its building or creature what the talent's text says.
+	[Theory]
+	[InlineData(1, "GiantsSurvivalTalents", 2, "hitpoints", 100)]
+	[InlineData(1, "GiantsFortificationTalents", 6, "spikes", 0.1)]
+	[InlineData(4, "MechAttackTalents", 1, "crit", 0.05)]
+	[InlineData(4, "MechFortificationTalents", 12, "powerSource", 0.08)]
+	public void ATalentGivesWhatItsTextSays(int race, string tree, int talent, string stat, double amount)
+	{
+		Do("call EvolutionScreen.BuyRace " + race, "call EvolutionScreen.ConfirmPurchase", "call MainMenu.QuickMatch", "call RaceData.SelectRace " + race, "call InitiateGame.StartBlackheartsPearl");
+		((List<bool>)typeof(Data).GetField(tree).GetValue(SaveLoadHandler.instance.data))[talent] = true;
+		ComputerPlayer.instance.gameObject.SetActive(false);
+		Build(0, ComputerPlayer.race[race] + "Building0");
+		Do("wait 1.1");
+		SpawnCreature building = ConstructBuilding.PlayerBuildings[0];
+		Creature prefab = building.creature.GetComponent<Creature>();
+		Creature unit = UnitEngine.instance.PlayerUnits.Single();
+		double[] gained =
+		{
+			unit.hitpoints - (int)(prefab.hitpoints * MapStrengthWeakness.playerMapLifeChange),
+			building.structure.spikes,
+			unit.crit - prefab.crit,
+			(float)typeof(SpawnCreature).GetField("powerSource", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(building)
+		};
+		Assert.Equal(amount, gained[System.Array.IndexOf(new[] { "hitpoints", "spikes", "crit", "powerSource" }, stat)], 4);
 	}
 
 	[Fact]

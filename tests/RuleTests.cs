@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -90,9 +91,51 @@ public class RuleTests : Play
 		int damage = target.damage;
 		Do("wait 1.3");
 		Assert.Equal(500 + 50 - 25, a.currentHitPoints);
-		Assert.Equal(2f, target.attackCooldown);
+		Assert.Equal(100f, target.attackCooldown);
 		Assert.Equal(0.2f, target.armor, 4);
 		Assert.Equal(damage + 1, target.damage);
+	}
+
+	// A hit on a building takes its armor-reduced damage once.
+	[Fact]
+	public void HitOnABuildingDealsItsDamageOnce()
+	{
+		StartQuickMatch();
+		ComputerPlayer.instance.gameObject.SetActive(false);
+		Creature building = ConstructBuilding.instance.ComputerBuild(ComputerPlayer.instance.tiles[0].transform, 0, 115).GetComponent<SpawnCreature>().structure;
+		Creature a = Unit(0, true, building.transform.position.x - 1);
+		a.damage = 100;
+		building.armor = 0.4f;
+		Do("wait 0.04");
+		int hp = building.currentHitPoints;
+		Do("wait 1.3");
+		Assert.Equal(60, hp - building.currentHitPoints);
+	}
+
+	// A mech lightning passes over itself and empowers the ally in range; a revived unit that holds its attack
+	// stands when its revival ends.
+	[Fact]
+	public void MechLightningEmpowersAnAllyAndARevivedUnitStandsAgain()
+	{
+		StartQuickMatch();
+		ComputerPlayer.instance.gameObject.SetActive(false);
+		Creature ally = Unit(0, true, 30);
+		Creature zap = Object.Instantiate(UnitEngine.instance.mechLightning, ally.transform.parent).GetComponent<Creature>();
+		UnitEngine.instance.PlayerUnits.Insert(0, zap);
+		zap.transform.position = ally.transform.position;
+		int damage = ally.damage;
+		Creature foe = Unit(0, true, 39);
+		foe.damage = 0;
+		foe.attackCooldown = 100;
+		Creature unit = Unit(16, false, 40);
+		unit.attackCooldown = 100;
+		unit.GetComponent<Ability_Reanimation>().ChanceToRessurect = 1f;
+		Do("wait 0.1");
+		Assert.Equal(damage + 9, ally.damage);
+		Do("wait 1");
+		unit.currentHitPoints = 0;
+		Do("wait 2.6");
+		Assert.Equal("Stand_1", unit.animation.AnimationName);
 	}
 
 	// The rolls after seed 1 are 0.249 then 0.111 (second wind's chance is 0.33); after seed 0, 0.726 then 0.817.
@@ -143,6 +186,7 @@ public class RuleTests : Play
 	[InlineData(2, 3, 1400, 0, 4)]
 	[InlineData(1, 0, 250, 50, -1)]
 	[InlineData(4, 4, 5000, 0, -1)]
+	[InlineData(-1, 1, 500, 0, 2)]
 	public void AiUpgradesABuildingOnAFullBoardToTheNextTierOfItsCostTable(int race, int tier, int gold, int reserve, int next)
 	{
 		StartQuickMatch();
@@ -150,9 +194,16 @@ public class RuleTests : Play
 		float winrate = ComputerPlayer.Winrate_Ratio;
 		int keep = ComputerPlayer.randomBuildGoldVar;
 		ComputerPlayer.Winrate_Ratio = 0.5f;
-		int[] costs = RaceData.BuildingCost[race];
+		// Race -1 is a brawl whose AI loadout is the Undead buildings, ids 15 to 19.
+		int[] ids = Enumerable.Range(0, 5).Select(t => race == -1 ? 15 + t : t + 5 * race).ToArray();
+		int[] costs = race == -1 ? ids.Select(id => BrawlBuildingSelector.costs[id]).ToArray() : RaceData.BuildingCost[race];
+		if (race == -1)
+		{
+			RaceData.ComputerBrawl_Buildings = costs;
+			typeof(ComputerPlayer).GetField("brawlBuildings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ComputerPlayer.instance, ids);
+		}
 		foreach (GameObject tile in ComputerPlayer.instance.tiles)
-			ConstructBuilding.instance.ComputerBuild(tile.transform, tier + 5 * race, costs[tier]);
+			ConstructBuilding.instance.ComputerBuild(tile.transform, ids[tier], costs[tier]);
 		while (Time.frameCount % 60 != 59)
 			Engine.Step();
 		ComputerPlayer.gold = gold;
@@ -161,6 +212,7 @@ public class RuleTests : Play
 		Engine.Step();
 		ComputerPlayer.Winrate_Ratio = winrate;
 		ComputerPlayer.randomBuildGoldVar = keep;
+		RaceData.ComputerBrawl_Buildings = new int[5];
 		SpawnCreature[] board = ComputerPlayer.instance.tiles.Select(t => t.GetComponentInChildren<SpawnCreature>()).ToArray();
 		if (next == -1)
 		{
@@ -169,7 +221,7 @@ public class RuleTests : Play
 		}
 		SpawnCreature upgraded = Assert.Single(board, sc => sc.cost != costs[tier]);
 		Assert.Equal(costs[next], upgraded.cost);
-		Assert.Same(ConstructBuilding.instance.buildingPrefabs[next + 5 * race].GetComponent<SpawnCreature>().creature, upgraded.creature);
+		Assert.Same(ConstructBuilding.instance.buildingPrefabs[ids[next]].GetComponent<SpawnCreature>().creature, upgraded.creature);
 		Assert.Contains(UnitEngine.instance.EnemyUnits, u => u != null && u.transform.parent == upgraded.transform);
 		Assert.Equal(gold - costs[next] + 20, ComputerPlayer.gold);
 	}
