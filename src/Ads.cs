@@ -165,6 +165,17 @@ public class Ads : MonoBehaviour {
         }
     }
 
+    void OnDestroy()
+    {
+        AD_Video.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        AD_Video.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        AD_Video.OnAdOpening -= HandleRewardBasedVideoOpened;
+        AD_Video.OnAdStarted -= HandleRewardBasedVideoStarted;
+        AD_Video.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        AD_Video.OnAdClosed -= HandleRewardBasedVideoClosed;
+        AD_Video.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+    }
+
     void Awake()
     {
         MobileAds.Initialize("ca-app-pub-0000000000000000~0000000000");

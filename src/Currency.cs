@@ -35,6 +35,13 @@ public class Currency : MonoBehaviour
 	/// Every change is written to PlayerPrefs straight away, so the total persists between
 	/// sessions.
 	/// </summary>
+	void OnDestroy()
+	{
+		Victory.ChangeGems -= ChangeGems;
+		Victory.ChangeGold -= ChangeGold;
+		EvolutionScreen.ChangeGold -= ChangeGold;
+	}
+
 	public void ChangeGold(int x)
 	{
 		gold += x;

@@ -257,7 +257,7 @@ public class Data
 
         ret.name = PlayerPrefs.GetString("PlayerName");
         ret.email = PlayerPrefs.GetString("PlayerEmail");
-        ret.SetPassword(PlayerPrefs.GetString("PlayerPassword"));
+        ret.apsskwdigest9572 = System.Convert.FromBase64String(PlayerPrefs.GetString("PlayerDigest"));
         ret.gold = PlayerPrefs.GetInt("Gold");
         ret.gems = PlayerPrefs.GetInt("Gems");
         ret.gold_upgrade = PlayerPrefs.GetInt("ExtraGold");

@@ -32,7 +32,7 @@ if (InitiateGame.ranked) {
 RankedDialog.instance.Display (MainMenu.instance.GetRankPointsLost());
 
 RankedGameResult rr = new RankedGameResult();
-rr.attackerDigest = PassDigest.Digest (PlayerPrefs.GetString("PlayerPassword"));
+rr.attackerDigest = System.Convert.FromBase64String (PlayerPrefs.GetString("PlayerDigest"));
 rr.attackerEmail = PlayerPrefs.GetString("PlayerEmail");
 rr.defenderEmail = MainMenu.instance.ChosenOpponent.email;
 rr.pointDelta = PlayerPrefs.GetInt("RankedPointsDelta");

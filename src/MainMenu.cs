@@ -254,15 +254,15 @@ public class MainMenu : MonoBehaviour
 		this.Land.position += Vector3.right * 10000f;
 		InitiateGame.instance.HideAll();
 		this.MapIntro.SetActive(true);
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < this.RankedPlayerEasySprite.Count; i++)
 		{
 			this.RankedPlayerEasySprite[i].SetActive(false);
 		}
-		for (int j = 0; j < 6; j++)
+		for (int j = 0; j < this.RankedPlayerMediumSprite.Count; j++)
 		{
 			this.RankedPlayerMediumSprite[j].SetActive(false);
 		}
-		for (int k = 0; k < 6; k++)
+		for (int k = 0; k < this.RankedPlayerHardSprite.Count; k++)
 		{
 			this.RankedPlayerHardSprite[k].SetActive(false);
 		}

@@ -153,7 +153,7 @@ public class RankedScreen : MonoBehaviour
 		}
 
         PlayerPrefs.SetString("PlayerEmail", emailInput.text);
-        PlayerPrefs.SetString("PlayerPassword", passInput.text);
+        PlayerPrefs.SetString("PlayerDigest", System.Convert.ToBase64String(PassDigest.Digest(passInput.text)));
 
 		UserDataStruct userData = SaveLoadHandler.instance.data.ToServer();
 		StartCoroutine(UserCom.CreateUser(userData, OnCompletion));
@@ -246,7 +246,7 @@ public class RankedScreen : MonoBehaviour
     private void StartedPassReset(bool err, string data, long responseCode)
     {
         LoadingWheel.SetActive(false);
-        ResetPass.SetActive(true);
+        ResetPass.SetActive(!err);
     }
 	public void SubmitPassReset()
 	{
@@ -287,7 +287,7 @@ public class RankedScreen : MonoBehaviour
                 SaveLoadHandler.instance.data = new Data();
             }
             SaveLoadHandler.instance.data.FromServer(userData);
-            PlayerPrefs.SetString("PlayerPassword", newPassInput.text);
+            PlayerPrefs.SetString("PlayerDigest", System.Convert.ToBase64String(PassDigest.Digest(newPassInput.text)));
             DisplayData();
             ResetPass.SetActive(false);
             Login.SetActive(false);
@@ -300,10 +300,10 @@ public class RankedScreen : MonoBehaviour
         ResetPassStruct login = new ResetPassStruct();
 
         PlayerPrefs.SetString("PlayerEmail", emailInput.text);
-        PlayerPrefs.SetString("PlayerPassword", passInput.text);
+        PlayerPrefs.SetString("PlayerDigest", System.Convert.ToBase64String(PassDigest.Digest(passInput.text)));
 
         login.email = PlayerPrefs.GetString("PlayerEmail");
-		login.apsskwdigest9572 = PassDigest.Digest(PlayerPrefs.GetString("PlayerPassword"));
+		login.apsskwdigest9572 = System.Convert.FromBase64String(PlayerPrefs.GetString("PlayerDigest"));
 		StartCoroutine(UserCom.Login(login, OnCompletion));
 	}
 }

@@ -16,9 +16,9 @@ public static class SaveLoad {
 	public static Data LoadData() {
 		if (File.Exists(Application.persistentDataPath + "/saveGame.zharrt")) {
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(SaveLoadHandler.path + "/saveGame.zharrt", FileMode.Open);
-			SaveLoad.autoSave = (Data)bf.Deserialize(file);
-			file.Close();
+			using (FileStream file = File.Open(SaveLoadHandler.path + "/saveGame.zharrt", FileMode.Open)) {
+				SaveLoad.autoSave = (Data)bf.Deserialize(file);
+			}
 			return SaveLoad.autoSave;
 		} else {
 			return null;

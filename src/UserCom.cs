@@ -309,10 +309,11 @@ public class UserCom
     /// Records the ranked outcome locally for the attacking race, then posts the result to the
     /// server.
     /// </summary>
-    public static IEnumerator SendRankedResult(RankedGameResult structure, Action<bool, string, long> action)
+    public static IEnumerator SendRankedResult(RankedGameResult structure, Action<bool, string, long> action, bool retry = false)
     {
-        // A pointDelta of zero counts as a win, because only negative values count as losses.
-        if (structure.pointDelta < 0)
+        // A pointDelta of zero counts as a win, because only negative values count as losses. A
+        // retry after a network error counts nothing again.
+        if (structure.pointDelta < 0 && !retry)
         {
             // Races are indexed 0 to 4 in this order: marsh, giants, magma, undead, mech. An index
             // outside that range changes no counter, but the result is still sent.
@@ -337,7 +338,7 @@ public class UserCom
                 SaveLoadHandler.instance.data.MechLosses += 1;
             }
         }
-        else
+        else if (!retry)
         {
             if (structure.attackerRaceIndex == 0)
             {
@@ -377,7 +378,7 @@ public class UserCom
         if (www.isNetworkError)
         {
             yield return new WaitForSeconds(2);
-            yield return SendRankedResult(structure, action);
+            yield return SendRankedResult(structure, action, true);
         }
         else if (www.isHttpError)
         {

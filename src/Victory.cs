@@ -51,7 +51,7 @@ public class Victory : MonoBehaviour
 			RankedDialog.instance.Display(pointsWon);
 
 			RankedGameResult result = new RankedGameResult();
-			result.attackerDigest = PassDigest.Digest(PlayerPrefs.GetString("PlayerPassword"));
+			result.attackerDigest = System.Convert.FromBase64String(PlayerPrefs.GetString("PlayerDigest"));
 			result.attackerEmail = PlayerPrefs.GetString("PlayerEmail");
 			result.defenderEmail = MainMenu.instance.ChosenOpponent.email;
 			result.pointDelta = pointsWon;

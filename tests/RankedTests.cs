@@ -81,6 +81,9 @@ public class RankedTests : Play
 		Assert.Equal("Wood 5", screen.title.text);
 		Assert.Equal(screen.AddSuffixToInt(screen.opponents.yourPlace), screen.placement.text);
 		Assert.True(screen.opponents.yourPlace > 0);
+		string prefs = File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json"));
+		Assert.DoesNotContain("oldpassword", prefs);
+		Assert.DoesNotContain("newpassword", prefs);
 	}
 
 	[Fact]
@@ -130,12 +133,41 @@ public class RankedTests : Play
 		Assert.Equal("", PlayerPrefs.GetString("RankedOpponent"));
 	}
 
+	// The top league's sprite is put away when ranked play is opened again for lower opponents.
+	[Fact]
+	public void EachOpponentShowsTheSpriteOfItsLeagueAlone()
+	{
+		Opponents();
+		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase");
+		SignUp(NewEmail(), "longpassword");
+		Do("close RankedScreen");
+		MainMenu menu = MainMenu.instance;
+		RankedScreen.instance.opponents.highestPoints = 1000;
+		menu.easyOpponent.RankPoints = 1000;
+		Do("call MainMenu.RankedGame");
+		Assert.True(menu.RankedPlayerEasySprite[6].activeSelf);
+		menu.easyOpponent.RankPoints = 0;
+		Do("call InitiateGame.HideAll", "call MainMenu.RankedGame");
+		Assert.Equal(new[] { menu.RankedPlayerEasySprite[0] }, menu.RankedPlayerEasySprite.Where(s => s.activeSelf));
+	}
+
+	// The result is sent again after a network error, and the loss is counted once.
 	[Fact]
 	public void RankedLossCountsForTheRaceAndNeverTakesPointsBelowZero()
 	{
 		string email = NewEmail();
 		StartRankedMatch(email, 3);
-		Do("call DamagePlayer.Concede", "wait 2");
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		try
+		{
+			Do("call DamagePlayer.Concede", "wait 6");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
+		}
+		Do("wait 3");
 
 		Assert.True(PlayerPrefs.GetInt("RankedPointsDelta") < 0);
 		Assert.Equal(PlayerPrefs.GetInt("RankedPointsDelta") + " Rank Points", RankedDialog.instance.text.text);

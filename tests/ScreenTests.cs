@@ -151,6 +151,11 @@ public class ScreenTests : Play
 		Do("call SceneTransition.PerformTransition", "wait 2");
 		Assert.NotSame(menu, Active<MainMenu>());
 		Assert.Null(GameObject.Find("Popup(Clone)"));
+		// The new scene's scripts alone take the gold of a purchase and an ad's reward.
+		Do("call EvolutionScreen.BuyRace 0", "call EvolutionScreen.ConfirmPurchase");
+		Assert.Equal(50, Currency.gold);
+		Do("call Ads.AD_VIDEO_BUTTON");
+		Assert.Equal(90, Currency.gold);
 	}
 
 	[Fact]
