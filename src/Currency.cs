@@ -31,10 +31,6 @@ public class Currency : MonoBehaviour
 		ChangeGems(0);
 	}
 
-	/// <summary>
-	/// Every change is written to PlayerPrefs straight away, so the total persists between
-	/// sessions.
-	/// </summary>
 	void OnDestroy()
 	{
 		Victory.ChangeGems -= ChangeGems;
@@ -42,6 +38,10 @@ public class Currency : MonoBehaviour
 		EvolutionScreen.ChangeGold -= ChangeGold;
 	}
 
+	/// <summary>
+	/// Every change is written to PlayerPrefs straight away, so the total persists between
+	/// sessions.
+	/// </summary>
 	public void ChangeGold(int x)
 	{
 		gold += x;
