@@ -31,9 +31,9 @@ public class Ability_Charge : MonoBehaviour
 		}
 		if (this.playerAbility)
 		{
-			// Start value is about int.MaxValue, so with no opponent in the lane the range test
+			// Start value is int.MaxValue, so with no opponent in the lane the range test
 			// below fails and nothing happens.
-			float num = 2.1474836E+09f;
+			float nearestDistance = int.MaxValue;
 			for (int i = 0; i < UnitEngine.instance.EnemyUnits.Count; i++)
 			{
 				if (!UnitEngine.instance.EnemyUnits[i].projectile)
@@ -42,12 +42,10 @@ public class Ability_Charge : MonoBehaviour
 					{
 						if (UnitEngine.instance.EnemyUnits[i].lane == this.creature.lane)
 						{
-							Vector3 position = UnitEngine.instance.EnemyUnits[i].transform.position;
-							Vector3 position2 = base.transform.position;
-							float num2 = Vector3.Distance(position, position2);
-							if (num2 < num)
+							float distance = Vector3.Distance(UnitEngine.instance.EnemyUnits[i].transform.position, base.transform.position);
+							if (distance < nearestDistance)
 							{
-								num = num2;
+								nearestDistance = distance;
 							}
 						}
 					}
@@ -56,13 +54,13 @@ public class Ability_Charge : MonoBehaviour
 			// Charges only inside a band: farther than attack range plus 0.5, nearer than range
 			// plus charge range. With range 2 and charge range 5, distances between 2.5 and 7
 			// trigger a step.
-			if (num < this.range + this.creature.range && num > this.creature.range + 0.5f)
+			if (nearestDistance < this.range + this.creature.range && nearestDistance > this.creature.range + 0.5f)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.anim);
-				gameObject.transform.SetParent(base.gameObject.transform);
-				gameObject.transform.localScale = Vector3.one * 0.2f;
-				gameObject.transform.localPosition = new Vector3(0f, 10f, -100f);
-				UnityEngine.Object.Destroy(gameObject, 1.5f);
+				GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.anim);
+				effect.transform.SetParent(base.gameObject.transform);
+				effect.transform.localScale = Vector3.one * 0.2f;
+				effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+				UnityEngine.Object.Destroy(effect, 1.5f);
 				// Player creatures advance toward +x; each step is range/3, e.g. range 3 moves 1
 				// unit.
 				base.transform.position += Vector3.right * this.creature.range / 3f;
@@ -71,7 +69,7 @@ public class Ability_Charge : MonoBehaviour
 		}
 		else
 		{
-			float num3 = 2.1474836E+09f;
+			float nearestDistance = int.MaxValue;
 			for (int j = 0; j < UnitEngine.instance.PlayerUnits.Count; j++)
 			{
 				if (!UnitEngine.instance.PlayerUnits[j].projectile)
@@ -80,24 +78,22 @@ public class Ability_Charge : MonoBehaviour
 					{
 						if (UnitEngine.instance.PlayerUnits[j].lane == this.creature.lane)
 						{
-							Vector3 position3 = UnitEngine.instance.PlayerUnits[j].transform.position;
-							Vector3 position4 = base.transform.position;
-							float num4 = Vector3.Distance(position3, position4);
-							if (num4 < num3)
+							float distance = Vector3.Distance(UnitEngine.instance.PlayerUnits[j].transform.position, base.transform.position);
+							if (distance < nearestDistance)
 							{
-								num3 = num4;
+								nearestDistance = distance;
 							}
 						}
 					}
 				}
 			}
-			if (num3 < this.range + this.creature.range && num3 > this.creature.range + 0.5f)
+			if (nearestDistance < this.range + this.creature.range && nearestDistance > this.creature.range + 0.5f)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.anim);
-				gameObject2.transform.SetParent(base.gameObject.transform);
-				gameObject2.transform.localScale = Vector3.one * 0.2f;
-				gameObject2.transform.localPosition = new Vector3(0f, 10f, -100f);
-				UnityEngine.Object.Destroy(gameObject2, 1.5f);
+				GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.anim);
+				effect.transform.SetParent(base.gameObject.transform);
+				effect.transform.localScale = Vector3.one * 0.2f;
+				effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+				UnityEngine.Object.Destroy(effect, 1.5f);
 				// Enemy creatures advance toward -x.
 				base.transform.position -= Vector3.right * this.creature.range / 3f;
 				this.creature.readyToAttack= true;

@@ -48,11 +48,11 @@ public class Ability_HealingAura : MonoBehaviour
 		}
 		if (this.playerAbility)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-			gameObject.transform.SetParent(base.gameObject.transform);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = new Vector3(0f, 0f, -100f);
-			UnityEngine.Object.Destroy(gameObject, 1.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one;
+			effect.transform.localPosition = new Vector3(0f, 0f, -100f);
+			UnityEngine.Object.Destroy(effect, 1.5f);
 			for (int i = 0; i < UnitEngine.instance.PlayerUnits.Count; i++)
 			{
 				if (!(UnitEngine.instance.PlayerUnits[i] == null))
@@ -61,18 +61,16 @@ public class Ability_HealingAura : MonoBehaviour
 					{
 						if (UnitEngine.instance.PlayerUnits[i].currentHitPoints > 0)
 						{
-							Vector3 position = UnitEngine.instance.PlayerUnits[i].transform.position;
-							Vector3 position2 = base.transform.position;
 							// Radius includes the caster itself, and healing is not capped at
 							// maximum hit points.
-							if (Vector3.Distance(position, position2) < 3f)
+							if (Vector3.Distance(UnitEngine.instance.PlayerUnits[i].transform.position, base.transform.position) < 3f)
 							{
 								if (!(UnitEngine.instance.PlayerUnits[i] == null))
 								{
 									UnitEngine.instance.PlayerUnits[i].currentHitPoints += this.healAmount;
 									// The recorded total counts the full heal amount even on
 									// already full units.
-									GameEngine.player_HealingDone += (float)this.healAmount;
+									GameEngine.player_HealingDone += this.healAmount;
 								}
 							}
 						}
@@ -82,11 +80,11 @@ public class Ability_HealingAura : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-			gameObject2.transform.SetParent(base.gameObject.transform);
-			gameObject2.transform.localScale = Vector3.one;
-			gameObject2.transform.localPosition = new Vector3(0f, 0f, -100f);
-			UnityEngine.Object.Destroy(gameObject2, 1.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one;
+			effect.transform.localPosition = new Vector3(0f, 0f, -100f);
+			UnityEngine.Object.Destroy(effect, 1.5f);
 			for (int j = 0; j < UnitEngine.instance.EnemyUnits.Count; j++)
 			{
 				if (!(UnitEngine.instance.EnemyUnits[j] == null))
@@ -95,14 +93,12 @@ public class Ability_HealingAura : MonoBehaviour
 					{
 						if (UnitEngine.instance.EnemyUnits[j].currentHitPoints > 0)
 						{
-							Vector3 position3 = UnitEngine.instance.EnemyUnits[j].transform.position;
-							Vector3 position4 = base.transform.position;
-							if (Vector3.Distance(position3, position4) < 3f)
+							if (Vector3.Distance(UnitEngine.instance.EnemyUnits[j].transform.position, base.transform.position) < 3f)
 							{
 								if (!(UnitEngine.instance.EnemyUnits[j] == null))
 								{
 									UnitEngine.instance.EnemyUnits[j].currentHitPoints += this.healAmount;
-									GameEngine.enemy_HealingDone += (float)this.healAmount;
+									GameEngine.enemy_HealingDone += this.healAmount;
 								}
 							}
 						}

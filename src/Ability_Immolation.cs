@@ -38,11 +38,11 @@ public class Ability_Immolation : MonoBehaviour
 		}
 		if (!this.playerAbility)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(UnitEngine.instance.immolation);
-			gameObject.transform.SetParent(base.gameObject.transform);
-			gameObject.transform.localScale = Vector3.one * 2.5f;
-			gameObject.transform.localPosition = new Vector3(0f, 0f, -100f);
-			UnityEngine.Object.Destroy(gameObject, 1.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(UnitEngine.instance.immolation);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one * 2.5f;
+			effect.transform.localPosition = new Vector3(0f, 0f, -100f);
+			UnityEngine.Object.Destroy(effect, 1.5f);
 			for (int i = 0; i < UnitEngine.instance.PlayerUnits.Count; i++)
 			{
 				if (!(UnitEngine.instance.PlayerUnits[i] == null))
@@ -51,16 +51,14 @@ public class Ability_Immolation : MonoBehaviour
 					{
 						if (UnitEngine.instance.PlayerUnits[i].currentHitPoints > 0)
 						{
-							Vector3 position = UnitEngine.instance.PlayerUnits[i].transform.position;
-							Vector3 position2 = base.transform.position;
-							if (Vector3.Distance(position, position2) < 2f)
+							if (Vector3.Distance(UnitEngine.instance.PlayerUnits[i].transform.position, base.transform.position) < 2f)
 							{
 								if (!(UnitEngine.instance.PlayerUnits[i] == null))
 								{
 									// Damage ignores armor, unlike the suicide bomber.
 									UnitEngine.instance.PlayerUnits[i].currentHitPoints -= this.damageAmount;
 									// Enemy burns count toward the enemy's damage dealt total.
-									GameEngine.enemy_DamageDealt += (float)this.damageAmount;
+									GameEngine.enemy_DamageDealt += this.damageAmount;
 								}
 							}
 						}
@@ -70,11 +68,11 @@ public class Ability_Immolation : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(UnitEngine.instance.immolation);
-			gameObject2.transform.SetParent(base.gameObject.transform);
-			gameObject2.transform.localScale = Vector3.one * 2.5f;
-			gameObject2.transform.localPosition = new Vector3(0f, 0f, -100f);
-			UnityEngine.Object.Destroy(gameObject2, 1.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(UnitEngine.instance.immolation);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one * 2.5f;
+			effect.transform.localPosition = new Vector3(0f, 0f, -100f);
+			UnityEngine.Object.Destroy(effect, 1.5f);
 			for (int j = 0; j < UnitEngine.instance.EnemyUnits.Count; j++)
 			{
 				if (!(UnitEngine.instance.EnemyUnits[j] == null))
@@ -83,15 +81,13 @@ public class Ability_Immolation : MonoBehaviour
 					{
 						if (UnitEngine.instance.EnemyUnits[j].currentHitPoints > 0)
 						{
-							Vector3 position3 = UnitEngine.instance.EnemyUnits[j].transform.position;
-							Vector3 position4 = base.transform.position;
-							if (Vector3.Distance(position3, position4) < 2f)
+							if (Vector3.Distance(UnitEngine.instance.EnemyUnits[j].transform.position, base.transform.position) < 2f)
 							{
 								if (!(UnitEngine.instance.EnemyUnits[j] == null))
 								{
 									UnitEngine.instance.EnemyUnits[j].currentHitPoints -= this.damageAmount;
 									// Player burns count toward the player's damage dealt total.
-									GameEngine.player_DamageDealt += (float)this.damageAmount;
+									GameEngine.player_DamageDealt += this.damageAmount;
 								}
 							}
 						}

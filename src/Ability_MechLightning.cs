@@ -39,9 +39,7 @@ public class Ability_MechLightning : MonoBehaviour
 				{
 					if (!(UnitEngine.instance.PlayerUnits[i] == null))
 					{
-						Vector3 position = UnitEngine.instance.PlayerUnits[i].transform.position;
-						Vector3 position2 = base.transform.position;
-						if (Vector3.Distance(position, position2) <= 4f)
+						if (Vector3.Distance(UnitEngine.instance.PlayerUnits[i].transform.position, base.transform.position) <= 4f)
 						{
 							// One zap gives +62 HP, +0.02 speed, +9 damage, armor x1.008 and +0.02
 							// range.
@@ -62,11 +60,11 @@ public class Ability_MechLightning : MonoBehaviour
 							{
 								UnitEngine.instance.PlayerUnits[i].armor = 0.85f;
 							}
-							GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.lightning);
-							gameObject.transform.SetParent(UnitEngine.instance.PlayerUnits[i].transform);
-							gameObject.transform.localScale = Vector3.one * 0.1f;
-							gameObject.transform.localPosition = new Vector3(0f, 10f, -100f);
-							UnityEngine.Object.Destroy(gameObject, 1.5f);
+							GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.lightning);
+							effect.transform.SetParent(UnitEngine.instance.PlayerUnits[i].transform);
+							effect.transform.localScale = Vector3.one * 0.1f;
+							effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+							UnityEngine.Object.Destroy(effect, 1.5f);
 							// Spends the caster's life; return ends the method so only one unit is
 							// empowered per call.
 							this.creature.currentHitPoints = 0;
@@ -84,9 +82,7 @@ public class Ability_MechLightning : MonoBehaviour
 				{
 					if (!(UnitEngine.instance.EnemyUnits[j] == null))
 					{
-						Vector3 position3 = UnitEngine.instance.EnemyUnits[j].transform.position;
-						Vector3 position4 = base.transform.position;
-						if (Vector3.Distance(position3, position4) <= 4f)
+						if (Vector3.Distance(UnitEngine.instance.EnemyUnits[j].transform.position, base.transform.position) <= 4f)
 						{
 							UnitEngine.instance.EnemyUnits[j].currentHitPoints += 62;
 							GameEngine.enemy_HealingDone += 62f;
@@ -102,11 +98,11 @@ public class Ability_MechLightning : MonoBehaviour
 							{
 								UnitEngine.instance.EnemyUnits[j].armor = 0.85f;
 							}
-							GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.lightning);
-							gameObject2.transform.SetParent(UnitEngine.instance.EnemyUnits[j].transform);
-							gameObject2.transform.localScale = Vector3.one * 0.1f;
-							gameObject2.transform.localPosition = new Vector3(0f, 10f, -100f);
-							UnityEngine.Object.Destroy(gameObject2, 1.5f);
+							GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.lightning);
+							effect.transform.SetParent(UnitEngine.instance.EnemyUnits[j].transform);
+							effect.transform.localScale = Vector3.one * 0.1f;
+							effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+							UnityEngine.Object.Destroy(effect, 1.5f);
 							this.creature.currentHitPoints = 0;
 							return;
 						}

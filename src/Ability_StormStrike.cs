@@ -51,36 +51,36 @@ public class Ability_StormStrike : MonoBehaviour
 				{
 					if (UnitEngine.instance.EnemyUnits[i].currentHitPoints > 0)
 					{
-						Vector3 position = UnitEngine.instance.EnemyUnits[i].transform.position;
-						Vector3 position2 = base.transform.position;
+						Vector3 targetPosition = UnitEngine.instance.EnemyUnits[i].transform.position;
+						Vector3 startPosition = base.transform.position;
 						// Picks the first match in list order, not the nearest; with range 2 and
 						// default 2.5 the reach is 5 units.
-						if (Vector3.Distance(position, position2) < this.teleportRange * this.creature.range)
+						if (Vector3.Distance(targetPosition, startPosition) < this.teleportRange * this.creature.range)
 						{
-							GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-							gameObject.transform.SetParent(base.gameObject.transform);
-							gameObject.transform.localScale = Vector3.one * 0.2f;
-							gameObject.transform.localPosition = new Vector3(0f, 10f, -100f);
-							UnityEngine.Object.Destroy(gameObject, 1.5f);
+							GameObject arrivalEffect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+							arrivalEffect.transform.SetParent(base.gameObject.transform);
+							arrivalEffect.transform.localScale = Vector3.one * 0.2f;
+							arrivalEffect.transform.localPosition = new Vector3(0f, 10f, -100f);
+							UnityEngine.Object.Destroy(arrivalEffect, 1.5f);
 							// Lands one attack range short of the target, on the player's side of
 							// it.
-							base.transform.position = position;
+							base.transform.position = targetPosition;
 							base.transform.position -= Vector3.right * this.creature.range;
 							this.creature.readyToAttack = true;
-							GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-							gameObject2.transform.SetParent(base.gameObject.transform);
-							gameObject2.transform.localScale = Vector3.one * 0.14f;
+							GameObject departureEffect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+							departureEffect.transform.SetParent(base.gameObject.transform);
+							departureEffect.transform.localScale = Vector3.one * 0.14f;
 							// Second flash is placed at the old position, in world space, to mark
 							// the departure point.
-							gameObject2.transform.position = new Vector3(position2.x, position2.y, -3f);
-							UnityEngine.Object.Destroy(gameObject2, 1.5f);
+							departureEffect.transform.position = new Vector3(startPosition.x, startPosition.y, -3f);
+							UnityEngine.Object.Destroy(departureEffect, 1.5f);
 							// The shared counter grows on every teleport so the arrival draws in
 							// front of the target.
 							SpawnCreature.layerOrder++;
-							int num = UnitEngine.instance.EnemyUnits[i].sortingOrder + SpawnCreature.layerOrder;
+							int sortingOrder = UnitEngine.instance.EnemyUnits[i].sortingOrder + SpawnCreature.layerOrder;
 							if (base.gameObject.GetComponentInChildren<MeshRenderer>() != null)
 							{
-								base.gameObject.GetComponentInChildren<MeshRenderer>().sortingOrder = num;
+								base.gameObject.GetComponentInChildren<MeshRenderer>().sortingOrder = sortingOrder;
 							}
 							break;
 						}
@@ -96,29 +96,29 @@ public class Ability_StormStrike : MonoBehaviour
 				{
 					if (UnitEngine.instance.PlayerUnits[j].currentHitPoints > 0)
 					{
-						Vector3 position3 = UnitEngine.instance.PlayerUnits[j].transform.position;
-						Vector3 position4 = base.transform.position;
-						if (Vector3.Distance(position3, position4) < this.teleportRange * this.creature.range)
+						Vector3 targetPosition = UnitEngine.instance.PlayerUnits[j].transform.position;
+						Vector3 startPosition = base.transform.position;
+						if (Vector3.Distance(targetPosition, startPosition) < this.teleportRange * this.creature.range)
 						{
-							GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-							gameObject3.transform.SetParent(base.gameObject.transform);
-							gameObject3.transform.localScale = Vector3.one * 0.2f;
-							gameObject3.transform.localPosition = new Vector3(0f, 10f, -100f);
-							UnityEngine.Object.Destroy(gameObject3, 1.5f);
-							base.transform.position = position3;
+							GameObject arrivalEffect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+							arrivalEffect.transform.SetParent(base.gameObject.transform);
+							arrivalEffect.transform.localScale = Vector3.one * 0.2f;
+							arrivalEffect.transform.localPosition = new Vector3(0f, 10f, -100f);
+							UnityEngine.Object.Destroy(arrivalEffect, 1.5f);
+							base.transform.position = targetPosition;
 							// Enemy creatures land on the +x side of their target.
 							base.transform.position += Vector3.right * this.creature.range;
 							this.creature.readyToAttack = true;
-							GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-							gameObject4.transform.SetParent(base.gameObject.transform);
-							gameObject4.transform.localScale = Vector3.one * 0.14f;
-							gameObject4.transform.position = new Vector3(position4.x, position4.y, 3f);
-							UnityEngine.Object.Destroy(gameObject4, 1.5f);
+							GameObject departureEffect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+							departureEffect.transform.SetParent(base.gameObject.transform);
+							departureEffect.transform.localScale = Vector3.one * 0.14f;
+							departureEffect.transform.position = new Vector3(startPosition.x, startPosition.y, 3f);
+							UnityEngine.Object.Destroy(departureEffect, 1.5f);
 							SpawnCreature.layerOrder++;
-							int num2 = UnitEngine.instance.PlayerUnits[j].sortingOrder + SpawnCreature.layerOrder;
+							int sortingOrder = UnitEngine.instance.PlayerUnits[j].sortingOrder + SpawnCreature.layerOrder;
 							if (base.gameObject.GetComponentInChildren<MeshRenderer>() != null)
 							{
-								base.gameObject.GetComponentInChildren<MeshRenderer>().sortingOrder = num2;
+								base.gameObject.GetComponentInChildren<MeshRenderer>().sortingOrder = sortingOrder;
 							}
 							break;
 						}

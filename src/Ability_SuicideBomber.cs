@@ -43,11 +43,11 @@ public class Ability_SuicideBomber : MonoBehaviour
 		}
 		if (this.playerAbility)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-			gameObject.transform.SetParent(base.gameObject.transform);
-			gameObject.transform.localScale = Vector3.one * 0.3f;
-			gameObject.transform.localPosition = new Vector3(0f, 10f, -100f);
-			UnityEngine.Object.Destroy(gameObject, 1.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one * 0.3f;
+			effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+			UnityEngine.Object.Destroy(effect, 1.5f);
 			for (int i = 0; i < UnitEngine.instance.EnemyUnits.Count; i++)
 			{
 				if (!(UnitEngine.instance.EnemyUnits[i] == null))
@@ -56,14 +56,11 @@ public class Ability_SuicideBomber : MonoBehaviour
 					{
 						if (UnitEngine.instance.EnemyUnits[i].currentHitPoints > 0)
 						{
-							Vector3 position = UnitEngine.instance.EnemyUnits[i].transform.position;
-							Vector3 position2 = base.transform.position;
-							if (Vector3.Distance(position, position2) < 4.25f)
+							if (Vector3.Distance(UnitEngine.instance.EnemyUnits[i].transform.position, base.transform.position) < 4.25f)
 							{
-								Creature creature = UnitEngine.instance.EnemyUnits[i];
 								// Damage scales by 1 - armor and truncates: 500 damage on armor
 								// 0.3 removes 350; armor 1 gives 0.
-								creature.currentHitPoints -= (int)((float)this.damage * (1f - UnitEngine.instance.EnemyUnits[i].armor));
+								UnitEngine.instance.EnemyUnits[i].currentHitPoints -= (int)(this.damage * (1f - UnitEngine.instance.EnemyUnits[i].armor));
 							}
 						}
 					}
@@ -72,11 +69,11 @@ public class Ability_SuicideBomber : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
-			gameObject2.transform.SetParent(base.gameObject.transform);
-			gameObject2.transform.localScale = Vector3.one * 0.3f;
-			gameObject2.transform.localPosition = new Vector3(0f, 10f, -100f);
-			UnityEngine.Object.Destroy(gameObject2, 1.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.lightningAnim);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one * 0.3f;
+			effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+			UnityEngine.Object.Destroy(effect, 1.5f);
 			for (int j = 0; j < UnitEngine.instance.PlayerUnits.Count; j++)
 			{
 				if (!(UnitEngine.instance.PlayerUnits[j] == null))
@@ -85,12 +82,9 @@ public class Ability_SuicideBomber : MonoBehaviour
 					{
 						if (UnitEngine.instance.PlayerUnits[j].currentHitPoints > 0)
 						{
-							Vector3 position3 = UnitEngine.instance.PlayerUnits[j].transform.position;
-							Vector3 position4 = base.transform.position;
-							if (Vector3.Distance(position3, position4) < 4.25f)
+							if (Vector3.Distance(UnitEngine.instance.PlayerUnits[j].transform.position, base.transform.position) < 4.25f)
 							{
-								Creature creature2 = UnitEngine.instance.PlayerUnits[j];
-								creature2.currentHitPoints -= (int)((float)this.damage * (1f - UnitEngine.instance.PlayerUnits[j].armor));
+								UnitEngine.instance.PlayerUnits[j].currentHitPoints -= (int)(this.damage * (1f - UnitEngine.instance.PlayerUnits[j].armor));
 							}
 						}
 					}

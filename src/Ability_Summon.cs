@@ -29,16 +29,16 @@ public class Ability_Summon : MonoBehaviour
 
 	public void Summon()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.CreatureToSpawn, base.transform);
+		GameObject spawn = UnityEngine.Object.Instantiate<GameObject>(this.CreatureToSpawn, base.transform);
 		// Re-parented to this creature's parent so the spawn does not move or die with the
 		// summoner.
-		gameObject.transform.SetParent(base.transform.parent);
+		spawn.transform.SetParent(base.transform.parent);
 		if (this.playerAbility)
 		{
-			Creature component = gameObject.GetComponent<Creature>();
-			UnitEngine.instance.PlayerUnits.Add(component);
+			Creature spawnedCreature = spawn.GetComponent<Creature>();
+			UnitEngine.instance.PlayerUnits.Add(spawnedCreature);
 			// Projectiles join the unit list but are left out of the summoned count.
-			if (!component.projectile)
+			if (!spawnedCreature.projectile)
 			{
 				GameEngine.player_CreaturesSummoned++;
 			}
@@ -46,22 +46,22 @@ public class Ability_Summon : MonoBehaviour
 		else
 		{
 			// Enemy spawns are mirrored, since scale sign marks side.
-			gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
-			Creature component2 = gameObject.GetComponent<Creature>();
-			UnitEngine.instance.EnemyUnits.Add(component2);
-			if (!component2.projectile)
+			spawn.transform.localScale = new Vector3(-1f, 1f, 1f);
+			Creature spawnedCreature = spawn.GetComponent<Creature>();
+			UnitEngine.instance.EnemyUnits.Add(spawnedCreature);
+			if (!spawnedCreature.projectile)
 			{
 				GameEngine.enemy_CreaturesSummoned++;
 			}
 		}
 		int siblingIndex = base.transform.parent.parent.GetSiblingIndex();
 		SpawnCreature.layerOrder++;
-		if (gameObject.GetComponentInChildren<MeshRenderer>() != null)
+		if (spawn.GetComponentInChildren<MeshRenderer>() != null)
 		{
 			// Sorting groups by the grandparent's sibling index: index 2 and counter 15 give 2015.
-			gameObject.GetComponentInChildren<MeshRenderer>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
+			spawn.GetComponentInChildren<MeshRenderer>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
 		}
-		gameObject.GetComponent<Creature>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
+		spawn.GetComponent<Creature>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
 	}
 
 	public GameObject CreatureToSpawn;

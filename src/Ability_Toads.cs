@@ -25,11 +25,11 @@ public class Ability_Toads : MonoBehaviour
 	{
 		if (this.creature.currentHitPoints <= 0 && !this.triggered)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.anim);
-			gameObject.transform.SetParent(base.gameObject.transform);
-			gameObject.transform.localScale = Vector3.one * 0.3f;
-			gameObject.transform.localPosition = new Vector3(0f, 10f, -100f);
-			UnityEngine.Object.Destroy(gameObject, 3.5f);
+			GameObject effect = UnityEngine.Object.Instantiate<GameObject>(this.anim);
+			effect.transform.SetParent(base.gameObject.transform);
+			effect.transform.localScale = Vector3.one * 0.3f;
+			effect.transform.localPosition = new Vector3(0f, 10f, -100f);
+			UnityEngine.Object.Destroy(effect, 3.5f);
 			this.SpawnToads();
 			this.SpawnToads();
 			this.SpawnToads();
@@ -40,13 +40,13 @@ public class Ability_Toads : MonoBehaviour
 
 	public void SpawnToads()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.CreatureToSpawn, base.transform);
-		gameObject.transform.SetParent(base.transform.parent);
+		GameObject spawn = UnityEngine.Object.Instantiate<GameObject>(this.CreatureToSpawn, base.transform);
+		spawn.transform.SetParent(base.transform.parent);
 		if (this.playerAbility)
 		{
-			Creature component = gameObject.GetComponent<Creature>();
-			UnitEngine.instance.PlayerUnits.Add(component);
-			if (!component.projectile)
+			Creature spawnedCreature = spawn.GetComponent<Creature>();
+			UnitEngine.instance.PlayerUnits.Add(spawnedCreature);
+			if (!spawnedCreature.projectile)
 			{
 				GameEngine.player_CreaturesSummoned++;
 			}
@@ -54,23 +54,23 @@ public class Ability_Toads : MonoBehaviour
 		else
 		{
 			// Enemy spawns are mirrored, since scale sign marks side.
-			gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
-			Creature component2 = gameObject.GetComponent<Creature>();
-			UnitEngine.instance.EnemyUnits.Add(component2);
-			if (!component2.projectile)
+			spawn.transform.localScale = new Vector3(-1f, 1f, 1f);
+			Creature spawnedCreature = spawn.GetComponent<Creature>();
+			UnitEngine.instance.EnemyUnits.Add(spawnedCreature);
+			if (!spawnedCreature.projectile)
 			{
 				GameEngine.enemy_CreaturesSummoned++;
 			}
 		}
 		int siblingIndex = base.transform.parent.parent.GetSiblingIndex();
 		SpawnCreature.layerOrder++;
-		if (gameObject.GetComponentInChildren<MeshRenderer>() != null)
+		if (spawn.GetComponentInChildren<MeshRenderer>() != null)
 		{
 			// Each toad gets its own order from the incremented counter, so the three draw in
 			// spawn order.
-			gameObject.GetComponentInChildren<MeshRenderer>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
+			spawn.GetComponentInChildren<MeshRenderer>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
 		}
-		gameObject.GetComponent<Creature>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
+		spawn.GetComponent<Creature>().sortingOrder = siblingIndex * 1000 + SpawnCreature.layerOrder;
 	}
 
 	private Creature creature;

@@ -48,10 +48,10 @@ public class Ability_Tunnel : MonoBehaviour {
                 // enemies are checked from the new spot.
                 if (Vector3.Distance(enemyPos, pos) < 6f * creature.range)
                 {
-                    GameObject lightning = Instantiate(lightningAnim) as GameObject;
+                    GameObject lightning = Instantiate(lightningAnim);
                     lightning.transform.position = pos;
 
-                    GameObject secondlightning = Instantiate(lightningAnim) as GameObject;
+                    GameObject secondlightning = Instantiate(lightningAnim);
                     secondlightning.transform.SetParent(gameObject.transform);
                     secondlightning.transform.localPosition = Vector3.zero;
 
