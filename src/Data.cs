@@ -565,20 +565,20 @@ public class Data
               
             // Picks one of the three trees: 0 attack, 1 fortification, 2 survival, matching the
             // Set calls below.
-            int id = UnityEngine.Random.Range(0, 3);
+            int tree = UnityEngine.Random.Range(0, 3);
 
             // A full tree is skipped without advancing i, so another tree is drawn on the next
             // pass.
-            if (talents[id] < 18)
+            if (talents[tree] < 18)
             {
                 // Trims the step to the room left in the tree. For example, a tree at 15 drawing 6
                 // takes 3, and only those 3 count toward total.
-                if (talents[id] + value > 18)
+                if (talents[tree] + value > 18)
                 {
-                    value = (18 - talents[id]);
+                    value = (18 - talents[tree]);
                 }
 
-                talents[id] = talents[id] + value;
+                talents[tree] = talents[tree] + value;
                 i = i + value;
             }
                
@@ -605,16 +605,16 @@ public class Data
             if (value == 0) value = 1;
 
 
-            int id = UnityEngine.Random.Range(0, 3);
+            int tree = UnityEngine.Random.Range(0, 3);
 
-            if (talents[id] < 18)
+            if (talents[tree] < 18)
             {
-                if (talents[id] + value > 18)
+                if (talents[tree] + value > 18)
                 {
-                    value = (18 - talents[id]);
+                    value = (18 - talents[tree]);
                 }
 
-                talents[id] = talents[id] + value;
+                talents[tree] = talents[tree] + value;
                 i = i + value;
             }
 
@@ -639,16 +639,16 @@ public class Data
             if (value == 0) value = 1;
 
 
-            int id = UnityEngine.Random.Range(0, 3);
+            int tree = UnityEngine.Random.Range(0, 3);
 
-            if (talents[id] < 18)
+            if (talents[tree] < 18)
             {
-                if (talents[id] + value > 18)
+                if (talents[tree] + value > 18)
                 {
-                    value = (18 - talents[id]);
+                    value = (18 - talents[tree]);
                 }
 
-                talents[id] = talents[id] + value;
+                talents[tree] = talents[tree] + value;
                 i = i + value;
             }
 
@@ -674,16 +674,16 @@ public class Data
             if (value == 0) value = 1;
 
 
-            int id = UnityEngine.Random.Range(0, 3);
+            int tree = UnityEngine.Random.Range(0, 3);
 
-            if (talents[id] < 18)
+            if (talents[tree] < 18)
             {
-                if (talents[id] + value > 18)
+                if (talents[tree] + value > 18)
                 {
-                    value = (18 - talents[id]);
+                    value = (18 - talents[tree]);
                 }
 
-                talents[id] = talents[id] + value;
+                talents[tree] = talents[tree] + value;
                 i = i + value;
             }
 
@@ -708,16 +708,16 @@ public class Data
             if (value == 0) value = 1;
 
 
-            int id = UnityEngine.Random.Range(0, 3);
+            int tree = UnityEngine.Random.Range(0, 3);
 
-            if (talents[id] < 18)
+            if (talents[tree] < 18)
             {
-                if (talents[id] + value > 18)
+                if (talents[tree] + value > 18)
                 {
-                    value = (18 - talents[id]);
+                    value = (18 - talents[tree]);
                 }
 
-                talents[id] = talents[id] + value;
+                talents[tree] = talents[tree] + value;
                 i = i + value;
             }
 

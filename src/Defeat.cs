@@ -31,21 +31,21 @@ if (InitiateGame.ranked) {
 // Only ranked matches send a result and change stored rank points.
 RankedDialog.instance.Display (MainMenu.instance.GetRankPointsLost());
 
-RankedGameResult rr = new RankedGameResult();
-rr.attackerDigest = System.Convert.FromBase64String (PlayerPrefs.GetString("PlayerDigest"));
-rr.attackerEmail = PlayerPrefs.GetString("PlayerEmail");
-rr.defenderEmail = MainMenu.instance.ChosenOpponent.email;
-rr.pointDelta = PlayerPrefs.GetInt("RankedPointsDelta");
-rr.attackerRaceIndex = PlayerPrefs.GetInt("AttackerRaceIndex");
-rr.defenderRaceIndex = PlayerPrefs.GetInt("DefenderRaceIndex");
+RankedGameResult result = new RankedGameResult();
+result.attackerDigest = System.Convert.FromBase64String (PlayerPrefs.GetString("PlayerDigest"));
+result.attackerEmail = PlayerPrefs.GetString("PlayerEmail");
+result.defenderEmail = MainMenu.instance.ChosenOpponent.email;
+result.pointDelta = PlayerPrefs.GetInt("RankedPointsDelta");
+result.attackerRaceIndex = PlayerPrefs.GetInt("AttackerRaceIndex");
+result.defenderRaceIndex = PlayerPrefs.GetInt("DefenderRaceIndex");
 
 // Apply rank immediately.
-int rp = PlayerPrefs.GetInt("RankPoints");
-rp += rr.pointDelta;
+int rankPoints = PlayerPrefs.GetInt("RankPoints");
+rankPoints += result.pointDelta;
 // Points never go below zero: 10 points with a delta of -25 stores 0.
-if (rp < 0) rp = 0;
-PlayerPrefs.SetInt ("RankPoints", rp);
-instance.StartCoroutine (UserCom.SendRankedResult (rr, SentRankedData));
+if (rankPoints < 0) rankPoints = 0;
+PlayerPrefs.SetInt ("RankPoints", rankPoints);
+instance.StartCoroutine (UserCom.SendRankedResult (result, SentRankedData));
 PlayerPrefs.SetString ("RankedOpponent", "");
 }
 }
@@ -78,19 +78,19 @@ Destroy (UnitEngine.instance.EnemyUnits[i].gameObject);
 UnitEngine.instance.PlayerUnits.Clear();
 UnitEngine.instance.EnemyUnits.Clear();
 
-SpawnCreature [] syc = FindObjectsOfType<SpawnCreature>();
-for (int i = 0; i < syc.Length; i++) {
-Destroy (syc[i].gameObject);
+SpawnCreature [] spawners = FindObjectsOfType<SpawnCreature>();
+for (int i = 0; i < spawners.Length; i++) {
+Destroy (spawners[i].gameObject);
 }
 	
-CoinSingle [] c1 = FindObjectsOfType<CoinSingle>();
-for (int i = 0; i < c1.Length; i++) {
-Destroy (c1[i].gameObject);
+CoinSingle [] coins = FindObjectsOfType<CoinSingle>();
+for (int i = 0; i < coins.Length; i++) {
+Destroy (coins[i].gameObject);
 }
 	
-CoinPile [] c2 = FindObjectsOfType<CoinPile>();
-for (int i = 0; i < c2.Length; i++) {
-Destroy (c2[i].gameObject);
+CoinPile [] piles = FindObjectsOfType<CoinPile>();
+for (int i = 0; i < piles.Length; i++) {
+Destroy (piles[i].gameObject);
 }
 InitiateGame.instance.HideAll();
 }

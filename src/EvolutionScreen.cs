@@ -79,12 +79,12 @@ public class EvolutionScreen : MonoBehaviour
 	public void BuyRace(int index)
 	{
 		// Adds up the 0/1 unlock flags to count owned races; that count indexes costs.
-		int budget = PlayerPrefs.GetInt("MarshUnlocked");
-		budget += PlayerPrefs.GetInt("GiantsUnlocked");
-		budget += PlayerPrefs.GetInt("MagmaUnlocked");
-		budget += PlayerPrefs.GetInt("UndeadUnlocked");
-		budget += PlayerPrefs.GetInt("MechUnlocked");
-		goldCostToBuy = costs[budget];
+		int ownedRaceCount = PlayerPrefs.GetInt("MarshUnlocked");
+		ownedRaceCount += PlayerPrefs.GetInt("GiantsUnlocked");
+		ownedRaceCount += PlayerPrefs.GetInt("MagmaUnlocked");
+		ownedRaceCount += PlayerPrefs.GetInt("UndeadUnlocked");
+		ownedRaceCount += PlayerPrefs.GetInt("MechUnlocked");
+		goldCostToBuy = costs[ownedRaceCount];
 		
 		costWindow.SetActive(true);
 		costText.text = goldCostToBuy.ToString();

@@ -158,22 +158,22 @@ public class GiantEvolution_Attack : MonoBehaviour
 		
 		// The button name is the selector and cost-label index, and its parent's name is the
 		// talent index. Both must parse as integers or int.Parse throws.
-		int data2 = int.Parse(g.name);
+		int index = int.Parse(g.name);
 		
-		int my_data = int.Parse(g.transform.parent.gameObject.name);
-		data = my_data;
-		selectedIndex = data2;
+		int talentIndex = int.Parse(g.transform.parent.gameObject.name);
+		data = talentIndex;
+		selectedIndex = index;
 		for (int i = 0; i < CostLabels.Count; i ++)
 			CostLabels[i].SetActive(false);
 		for (int i = 0; i < Selectors.Count; i ++)
-			Selectors[i].SetActive(i == data2);
+			Selectors[i].SetActive(i == index);
 		Description.gameObject.transform.parent.gameObject.SetActive(true);
 		Description.text = descriptions[data];
 		EvolveButton.SetActive(false);
 		// An owned talent shows only its description, with no cost and no Evolve button.
-		if (SaveLoadHandler.instance.data.GiantsAttackTalents[my_data])
+		if (SaveLoadHandler.instance.data.GiantsAttackTalents[talentIndex])
 			return;
-		ShowCost(data2);
+		ShowCost(index);
 		EvolveButton.SetActive(true);
 	}
 

@@ -167,9 +167,8 @@ public class GiantEvolution_Fortification : MonoBehaviour
     public void Select(GameObject g)
     {
         int index = int.Parse(g.name);
-        int talentLevel = int.Parse(g.name);
-        int type = int.Parse(g.transform.parent.gameObject.name);
-        data = type;
+        int talentIndex = int.Parse(g.transform.parent.gameObject.name);
+        data = talentIndex;
 
         selectedIndex = index;
 
@@ -184,7 +183,7 @@ public class GiantEvolution_Fortification : MonoBehaviour
         EvolveButton.SetActive(false);
 
         // An owned talent shows its description but no cost or evolve button.
-        if (SaveLoadHandler.instance.data.GiantsFortificationTalents[type])
+        if (SaveLoadHandler.instance.data.GiantsFortificationTalents[talentIndex])
             return;
 
         ShowCost(index);

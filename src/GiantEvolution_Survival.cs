@@ -168,10 +168,9 @@ public class GiantEvolution_Survival : MonoBehaviour
     public void Select(GameObject g)
     {
         int index = int.Parse(g.name);
-        int talentLevel = int.Parse(g.name);
-        int type = int.Parse(g.transform.parent.gameObject.name);
+        int talentIndex = int.Parse(g.transform.parent.gameObject.name);
 
-        data = type;
+        data = talentIndex;
 
         selectedIndex = index;
 
@@ -186,7 +185,7 @@ public class GiantEvolution_Survival : MonoBehaviour
         EvolveButton.SetActive(false);
 
         // An owned talent keeps its description visible but hides the cost and evolve button.
-        if (SaveLoadHandler.instance.data.GiantsSurvivalTalents[type])
+        if (SaveLoadHandler.instance.data.GiantsSurvivalTalents[talentIndex])
             return;
 
         ShowCost(index);

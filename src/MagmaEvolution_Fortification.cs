@@ -142,7 +142,6 @@ public class MagmaEvolution_Fortification : MonoBehaviour {
 	/// </summary>
 	public void Select(GameObject g) {
 		int index = int.Parse (g.name);
-		int data = int.Parse (g.name);
 		int row = int.Parse (g.transform.parent.gameObject.name);
 		this.data = row;
 		selectedIndex = index;

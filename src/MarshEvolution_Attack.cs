@@ -159,27 +159,26 @@ public class MarshEvolution_Attack : MonoBehaviour {
     /// names must parse as integers or int.Parse throws.
     /// </summary>
     public void Select(GameObject g) {
-        int i = int.Parse(g.name);
-        int j = int.Parse(g.name);
-        int k = int.Parse(g.transform.parent.gameObject.name);
-        data = k;
-        selectedIndex = i;
+        int index = int.Parse(g.name);
+        int talentIndex = int.Parse(g.transform.parent.gameObject.name);
+        data = talentIndex;
+        selectedIndex = index;
 
-        for (int l = 0; l < CostLabels.Count; l++) {
-            CostLabels[l].SetActive(false);
+        for (int i = 0; i < CostLabels.Count; i++) {
+            CostLabels[i].SetActive(false);
         }
 
-        for (int l = 0; l < Selectors.Count; l++) {
-            Selectors[l].SetActive(l == i);
+        for (int i = 0; i < Selectors.Count; i++) {
+            Selectors[i].SetActive(i == index);
         }
         Description.gameObject.transform.parent.gameObject.SetActive(true);
         Description.text = descriptions[data];
         EvolveButton.SetActive(false);
         // An owned talent shows its text only, with no price and no buy button.
-        if(SaveLoadHandler.instance.data.MarshAttackTalents[k]) {
+        if(SaveLoadHandler.instance.data.MarshAttackTalents[talentIndex]) {
             return;
         } else {
-            ShowCost(i);
+            ShowCost(index);
             EvolveButton.SetActive(true);
         }
     }

@@ -154,27 +154,26 @@ public class MarshEvolution_Survival : MonoBehaviour {
     /// shows a price.
     /// </summary>
     public void Select(GameObject g) {
-        int i = int.Parse(g.name);
-        int j = int.Parse(g.name);
-        int k = int.Parse(g.transform.parent.gameObject.name);
-        data = k;
-        selectedIndex = i;
+        int index = int.Parse(g.name);
+        int talentIndex = int.Parse(g.transform.parent.gameObject.name);
+        data = talentIndex;
+        selectedIndex = index;
 
-        for (int l = 0; l < CostLabels.Count; l++) {
-            CostLabels[l].SetActive(false);
+        for (int i = 0; i < CostLabels.Count; i++) {
+            CostLabels[i].SetActive(false);
         }
 
-        for (int l = 0; l < Selectors.Count; l++) {
-            Selectors[l].SetActive(l == i);
+        for (int i = 0; i < Selectors.Count; i++) {
+            Selectors[i].SetActive(i == index);
         }
         Description.gameObject.transform.parent.gameObject.SetActive(true);
         Description.text = descriptions[data];
         EvolveButton.SetActive(false);
         // Owned talents show description only; unowned ones get a price and the buy button.
-        if(SaveLoadHandler.instance.data.MarshSurvivalTalents[k]) {
+        if(SaveLoadHandler.instance.data.MarshSurvivalTalents[talentIndex]) {
             return;
         } else {
-            ShowCost(i);
+            ShowCost(index);
             EvolveButton.SetActive(true);
         }
     }

@@ -166,10 +166,10 @@ public class UndeadEvolution_Attack : MonoBehaviour
     {
         // The node's name is its slot number and its parent's name is the branch. int.Parse throws
         // on any other name.
-        int whichOne = int.Parse(g.name);
+        int index = int.Parse(g.name);
         int talentBranch = int.Parse(g.transform.parent.gameObject.name);
         data = talentBranch;
-        selectedIndex = whichOne;
+        selectedIndex = index;
 
         for (int i = 0; i < CostLabels.Count; i++)
         {
@@ -177,7 +177,7 @@ public class UndeadEvolution_Attack : MonoBehaviour
         }
         for (int i = 0; i < Selectors.Count; i++)
         {
-            Selectors[i].SetActive(i == whichOne);
+            Selectors[i].SetActive(i == index);
         }
 
         Description.gameObject.transform.parent.gameObject.SetActive(true);
@@ -189,7 +189,7 @@ public class UndeadEvolution_Attack : MonoBehaviour
         if (SaveLoadHandler.instance.data.UndeadAttackTalents[talentBranch])
             return;
 
-        ShowCost(whichOne);
+        ShowCost(index);
         EvolveButton.SetActive(true);
     }
 

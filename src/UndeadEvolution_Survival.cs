@@ -154,7 +154,6 @@ public class UndeadEvolution_Survival : MonoBehaviour
 	public void Select(GameObject g)
 	{
 		int index = int.Parse(g.name);
-		int tier = int.Parse(g.name);
 		int talentIndex = int.Parse(g.transform.parent.gameObject.name);
 		
 		data = talentIndex;
