@@ -41,12 +41,12 @@ public class AztecRuinsMapObjective : MonoBehaviour
 
     void Sacrifice()
     {
-        float we = (float)UnitEngine.instance.PlayerUnits.Count / (float)(UnitEngine.instance.PlayerUnits.Count + UnitEngine.instance.EnemyUnits.Count);
+        float playerShare = (float)UnitEngine.instance.PlayerUnits.Count / (UnitEngine.instance.PlayerUnits.Count + UnitEngine.instance.EnemyUnits.Count);
         DamagePlayer.instance.DealDamage();
         DamageEnemy.instance.DealDamage();
         for (int a = 0; a < 3; a++)
         {
-            if (Random.value < we)
+            if (Random.value < playerShare)
             {
                 int index = (int)(Random.value * 0.99f * UnitEngine.instance.PlayerUnits.Count);
                 if (index >= UnitEngine.instance.PlayerUnits.Count) { continue; }

@@ -74,7 +74,7 @@ public class BrawlBuildingSelector : MonoBehaviour
 
             int cost = costs[index];
             cost = (int)(cost * Random.Range(0.85f, 1.15f));
-            cost = (int)((int)(cost / 5) * 5);
+            cost = cost / 5 * 5;
             buildingCosts[a].text = cost.ToString();
         }
 

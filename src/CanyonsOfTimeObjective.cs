@@ -75,12 +75,12 @@ public class CanyonsOfTimeObjective : MonoBehaviour
             UnitEngine.instance.PlayerUnits[a].attackCooldown /= timeFactor;
             if (UnitEngine.instance.PlayerUnits[a].animation.AnimationState.TimeScale < 0.2f)
             {
-                GameObject obj = Instantiate(FadeOutOfExistence);
-                obj.transform.SetParent(UnitEngine.instance.PlayerUnits[a].gameObject.transform);
-                obj.transform.localScale = Vector3.one * 2.5f;
-                obj.transform.localPosition = new Vector3(0, 0, -100);
-                obj.transform.SetParent(land);
-                Destroy(obj, 13.5f);
+                GameObject fadeEffect = Instantiate(FadeOutOfExistence);
+                fadeEffect.transform.SetParent(UnitEngine.instance.PlayerUnits[a].gameObject.transform);
+                fadeEffect.transform.localScale = Vector3.one * 2.5f;
+                fadeEffect.transform.localPosition = new Vector3(0, 0, -100);
+                fadeEffect.transform.SetParent(land);
+                Destroy(fadeEffect, 13.5f);
 
                 UnitEngine.instance.PlayerUnits[a].currentHitPoints = -26000;
                 ComputerPlayer.gold += 5;
@@ -98,12 +98,12 @@ public class CanyonsOfTimeObjective : MonoBehaviour
             UnitEngine.instance.EnemyUnits[a].attackCooldown /= timeFactor;
             if (UnitEngine.instance.EnemyUnits[a].animation.AnimationState.TimeScale < 0.18f)
             {
-                GameObject obj = Instantiate(FadeOutOfExistence);
-                obj.transform.SetParent(UnitEngine.instance.EnemyUnits[a].gameObject.transform);
-                obj.transform.localScale = Vector3.one * 2.5f;
-                obj.transform.localPosition = new Vector3(0, 0, -100);
-                obj.transform.SetParent(land);
-                Destroy(obj, 13.5f);
+                GameObject fadeEffect = Instantiate(FadeOutOfExistence);
+                fadeEffect.transform.SetParent(UnitEngine.instance.EnemyUnits[a].gameObject.transform);
+                fadeEffect.transform.localScale = Vector3.one * 2.5f;
+                fadeEffect.transform.localPosition = new Vector3(0, 0, -100);
+                fadeEffect.transform.SetParent(land);
+                Destroy(fadeEffect, 13.5f);
 
                 UnitEngine.instance.EnemyUnits[a].currentHitPoints = -26000;
                 GameEngine.playerGold += 5;

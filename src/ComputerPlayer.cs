@@ -89,7 +89,7 @@ public class ComputerPlayer : MonoBehaviour
 
         // If the player has no recorded skilled games, this is 0/0, which gives NaN, and every
         // comparison below is false.
-        float winrateSkill = ((float)SaveLoadHandler.instance.data.skilledWins / (float)(SaveLoadHandler.instance.data.skilledLosses + SaveLoadHandler.instance.data.skilledWins));
+        float winrateSkill = ((float)SaveLoadHandler.instance.data.skilledWins / (SaveLoadHandler.instance.data.skilledLosses + SaveLoadHandler.instance.data.skilledWins));
 
         if (winrateSkill > 0.67f)
             if (UnityEngine.Random.value < winrateSkill)
@@ -245,7 +245,7 @@ public class ComputerPlayer : MonoBehaviour
 			RaceData.ComputerBrawl_Buildings[3] = BrawlBuildingSelector.costs[brawlBuildings[3]];
 			RaceData.ComputerBrawl_Buildings[4] = BrawlBuildingSelector.costs[brawlBuildings[4]];
 
-            int[] corressStr = new int[] {
+            int[] unsortedCosts = new int[] {
                 RaceData.ComputerBrawl_Buildings[0],
                 RaceData.ComputerBrawl_Buildings[1],
                 RaceData.ComputerBrawl_Buildings[2],
@@ -255,22 +255,22 @@ public class ComputerPlayer : MonoBehaviour
 
             // toSort keeps the unsorted costs so each sorted cost can be mapped back to its
             // building id. A matched cost is struck out, so two equal costs map to both buildings.
-            List<int> toSort = new List<int>(corressStr);
+            List<int> toSort = new List<int>(unsortedCosts);
             List<int> sortedList = new List<int>(RaceData.ComputerBrawl_Buildings);
             sortedList.Sort();
             // After sorting, cost and building id arrays share the same cheapest-first order that
             // the tier loops expect.
             RaceData.ComputerBrawl_Buildings = sortedList.ToArray();
 
-            int[] newArray = new int[5];
+            int[] sortedBuildingIds = new int[5];
             for (int i = 0; i < 5; i++)
             {
                 int index = toSort.IndexOf(sortedList[i]);
-                newArray[i] = brawlBuildings[index];
+                sortedBuildingIds[i] = brawlBuildings[index];
                 toSort[index] = -1;
             }
 
-            brawlBuildings = newArray;
+            brawlBuildings = sortedBuildingIds;
         }
 
         // Catch-up gold grows in steps as the player's unit count outnumbers the AI's by 0, 30 and
@@ -367,18 +367,18 @@ public class ComputerPlayer : MonoBehaviour
     public void ModifyBasedOnWinrate()
     {
         // Random.Range with int arguments returns 3 to 9. The same seed goes into both wins and
-        // losses, pulling small records toward 0.5. Example: r = 5 with 0 wins and 0 losses gives
-        // 0.5; with 10 wins and 0 losses gives 15/20 = 0.75.
-        float r = UnityEngine.Random.Range(3, 10);
-        float s = r;
+        // losses, pulling small records toward 0.5. Example: paddedWins = 5 with 0 wins and 0 losses
+        // gives 0.5; with 10 wins and 0 losses gives 15/20 = 0.75.
+        float paddedWins = UnityEngine.Random.Range(3, 10);
+        float paddedLosses = paddedWins;
 
         if (MainMenu.instance.ChosenOpponent == null)
             return;
 
-        r += MainMenu.instance.ChosenOpponent.skilledWins;
-        s += MainMenu.instance.ChosenOpponent.skilledLosses;
+        paddedWins += MainMenu.instance.ChosenOpponent.skilledWins;
+        paddedLosses += MainMenu.instance.ChosenOpponent.skilledLosses;
 
-        float winrate = r / (r + s);
+        float winrate = paddedWins / (paddedWins + paddedLosses);
 
         Winrate_Ratio = winrate;
 
@@ -869,8 +869,8 @@ public class ComputerPlayer : MonoBehaviour
             // so they are not removed along with it.
             ConstructBuilding.EnemyBuildings.Remove(sc);
 
-            Creature[] creature = sc.GetComponentsInChildren<Creature>();
-            foreach(Creature c in creature)
+            Creature[] creatures = sc.GetComponentsInChildren<Creature>();
+            foreach(Creature c in creatures)
             {
                 c.transform.SetParent(newBuilding.transform);
             }
@@ -941,8 +941,8 @@ public class ComputerPlayer : MonoBehaviour
 
             ConstructBuilding.EnemyBuildings.Remove(sc);
 
-            Creature[] creature = sc.GetComponentsInChildren<Creature>();
-            foreach (Creature c in creature)
+            Creature[] creatures = sc.GetComponentsInChildren<Creature>();
+            foreach (Creature c in creatures)
             {
                 c.transform.SetParent(newBuilding.transform);
             }
@@ -1059,7 +1059,7 @@ public class ComputerPlayer : MonoBehaviour
                 if (power < weakestUnitMade && cur.currentHitPoints == cur.hitpoints)
                     weakestUnitMade = Math.Min(power, 100);
                 else if (power > strongestUnitMade)
-                    strongestUnitMade = (int)( (power));
+                    strongestUnitMade = power;
 
                 enemyPower_Lane[cur.lane] += power;
                 enemyCount_Lane[cur.lane] += 1;
@@ -1087,7 +1087,7 @@ public class ComputerPlayer : MonoBehaviour
                 // The +1 on both sides avoids division by zero in an empty lane. Two empty lanes
                 // give a ratio of 1, and a value below 1 means the player is stronger in that
                 // lane.
-                powerRatio_Lane[i] = ((float)(enemyPower_Lane[i] + 1) / (float)(playerPower_Lane[i] + 1));
+                powerRatio_Lane[i] = ((float)(enemyPower_Lane[i] + 1) / (playerPower_Lane[i] + 1));
             }
 
             ShuffleIndex();
@@ -1300,11 +1300,11 @@ public class ComputerPlayer : MonoBehaviour
             if (powerRatio_Lane[opponentsWeakestLane] < Defense_ForfeitLane)
             {
                 // Lane index times 4 gives the first tile of that lane.
-                int l = opponentsWeakestLane * 4;
-                SpawnCreature sc = tiles[0 + l].GetComponentInChildren<SpawnCreature>();
-                SpawnCreature sc1 = tiles[1 + l].GetComponentInChildren<SpawnCreature>();
-                SpawnCreature sc2 = tiles[2 + l].GetComponentInChildren<SpawnCreature>();
-                SpawnCreature sc3 = tiles[3 + l].GetComponentInChildren<SpawnCreature>();
+                int firstTile = opponentsWeakestLane * 4;
+                SpawnCreature sc = tiles[0 + firstTile].GetComponentInChildren<SpawnCreature>();
+                SpawnCreature sc1 = tiles[1 + firstTile].GetComponentInChildren<SpawnCreature>();
+                SpawnCreature sc2 = tiles[2 + firstTile].GetComponentInChildren<SpawnCreature>();
+                SpawnCreature sc3 = tiles[3 + firstTile].GetComponentInChildren<SpawnCreature>();
 
                 int c = 0;
                 int c1 = 0;
@@ -1322,13 +1322,13 @@ public class ComputerPlayer : MonoBehaviour
                     c3 = sc3.structure.hitpoints;
 
                 if (c <= c1 && c <= c2 && c <= c3)
-                    min = 0 + l;
+                    min = 0 + firstTile;
                 else if (c1 <= c && c1 <= c2 && c1 <= c3)
-                    min = 1 + l;
+                    min = 1 + firstTile;
                 else if (c2 <= c1 && c2 <= c && c2 <= c3)
-                    min = 2 + l;
+                    min = 2 + firstTile;
                 else
-                    min = 3 + l;
+                    min = 3 + firstTile;
 
                 if (raceIndex == 0)
                     UpgradeDefensive(RaceData.Marsh_BuildingCosts, min);
@@ -1343,11 +1343,11 @@ public class ComputerPlayer : MonoBehaviour
             }
             else
             {
-                int l = opponentsWeakestLane * 4;
-                SpawnCreature sc = tiles[0 + l].GetComponentInChildren<SpawnCreature>();
-                SpawnCreature sc1 = tiles[1 + l].GetComponentInChildren<SpawnCreature>();
-                SpawnCreature sc2 = tiles[2 + l].GetComponentInChildren<SpawnCreature>();
-                SpawnCreature sc3 = tiles[3 + l].GetComponentInChildren<SpawnCreature>();
+                int firstTile = opponentsWeakestLane * 4;
+                SpawnCreature sc = tiles[0 + firstTile].GetComponentInChildren<SpawnCreature>();
+                SpawnCreature sc1 = tiles[1 + firstTile].GetComponentInChildren<SpawnCreature>();
+                SpawnCreature sc2 = tiles[2 + firstTile].GetComponentInChildren<SpawnCreature>();
+                SpawnCreature sc3 = tiles[3 + firstTile].GetComponentInChildren<SpawnCreature>();
 
                 int c = 0;
                 int c1 = 0;
@@ -1365,13 +1365,13 @@ public class ComputerPlayer : MonoBehaviour
                     c3 = sc3.structure.hitpoints;
 
                 if (c <= c1 && c <= c2 && c <= c3)
-                    min = 0 + l;
+                    min = 0 + firstTile;
                 else if (c1 <= c && c1 <= c2 && c1 <= c3)
-                    min = 1 + l;
+                    min = 1 + firstTile;
                 else if (c2 <= c1 && c2 <= c && c2 <= c3)
-                    min = 2 + l;
+                    min = 2 + firstTile;
                 else
-                    min = 3 + l;
+                    min = 3 + firstTile;
 
                 if (raceIndex == 0)
                     UpgradeDefensive(RaceData.Marsh_BuildingCosts, min);

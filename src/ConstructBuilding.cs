@@ -71,7 +71,7 @@ public class ConstructBuilding : MonoBehaviour
 		SpawnCreature oldBuilding = selectionLocation.GetComponentInChildren<SpawnCreature>();
 		// The old building is looked up before this Instantiate, so the lookup can't return the
 		// new one.
-		GameObject newBuilding = Instantiate(buildingPrefabs[buildingToBuildIndex],selectionLocation) as GameObject;
+		GameObject newBuilding = Instantiate(buildingPrefabs[buildingToBuildIndex],selectionLocation);
 
 		// A race index of -1 passes the count test, so it is excluded separately before indexing
 		// buildEffects.
@@ -79,7 +79,7 @@ public class ConstructBuilding : MonoBehaviour
 		{
 			if(GameEngine.playerRaceIndex != -1)
 			{
-				GameObject effect = Instantiate(buildEffects[GameEngine.playerRaceIndex],selectionLocation) as GameObject;
+				GameObject effect = Instantiate(buildEffects[GameEngine.playerRaceIndex],selectionLocation);
 				Destroy(effect, 4);
 			}
 		}
@@ -112,17 +112,17 @@ public class ConstructBuilding : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Computer placement does no cost check. The caller's cost c is only recorded on the spawner.
+	/// Computer placement does no cost check. The caller's cost is only recorded on the spawner.
 	/// </summary>
-	public GameObject ComputerBuild(Transform tile, int buildingIndex, int c)
+	public GameObject ComputerBuild(Transform tile, int buildingIndex, int cost)
 	{
-		GameObject newBuilding = Instantiate(buildingPrefabs[buildingIndex],tile) as GameObject;
+		GameObject newBuilding = Instantiate(buildingPrefabs[buildingIndex],tile);
 		if(EnemyBuildings == null)
 		{
 			EnemyBuildings = new List<SpawnCreature>();
 		}
 		SpawnCreature sc = newBuilding.GetComponent<SpawnCreature>();
-		sc.cost = c;
+		sc.cost = cost;
 		EnemyBuildings.Add(sc);
 
 		return newBuilding;

@@ -148,7 +148,7 @@ public class Creature : MonoBehaviour {
 				//activate second wind..
 				if(UnityEngine.Random.value < 0.33f && currentHitPoints > -20000)
 				{
-					GameObject sw = Instantiate(UnitEngine.instance.SecondWind) as GameObject;
+					GameObject sw = Instantiate(UnitEngine.instance.SecondWind);
 					sw.transform.SetParent(this.gameObject.transform);
 					sw.transform.localScale = Vector3.one * 2.5f;
 					sw.transform.localPosition = new Vector3(0, 0, -100);
@@ -390,7 +390,7 @@ public class Creature : MonoBehaviour {
 
 			GameEngine.enemy_CreaturesSummoned++;
 
-			glow.color = new Color(1f,0f,0f);
+			glow.color = Color.red;
 
 			// Enemy talents apply only when the chosen opponent has talent data.
 			if(MainMenu.instance.ChosenOpponent == null)
@@ -667,7 +667,7 @@ public class Creature : MonoBehaviour {
 		if(UnityEngine.Random.value < target.demonForm)
 		{
 			//gets to 33% and goes into demon mode
-			if(((float)target.currentHitPoints/(float)target.hitpoints) < 0.33f)
+			if(((float)target.currentHitPoints/target.hitpoints) < 0.33f)
 			{
 				if(target.Demon != null)
 				{
@@ -955,7 +955,7 @@ public class Creature : MonoBehaviour {
 		// unit's side by glow colour.
 		if(UnityEngine.Random.value < mechEnergyBurst && mechType && !projectile)
 		{
-			GameObject newCreature = Instantiate(UnitEngine.instance.mechLightning,gameObject.transform.parent) as GameObject;
+			GameObject newCreature = Instantiate(UnitEngine.instance.mechLightning,gameObject.transform.parent);
 			Creature unit = newCreature.GetComponent<Creature>();
 			if(glow != null)
 			{
@@ -996,7 +996,7 @@ public class Creature : MonoBehaviour {
 				// below keeps the null effect from being used.
 				if(currentHitPoints > -5000)
 				{
-					death = Instantiate(UnitEngine.instance.death) as GameObject;
+					death = Instantiate(UnitEngine.instance.death);
 				}
 				// When a player unit dies the computer gains 4 gold. When an enemy dies the player
 				// gains 3.
@@ -1033,7 +1033,7 @@ public class Creature : MonoBehaviour {
 			{
 				if(currentHitPoints > -5000)
 				{
-					death = Instantiate(UnitEngine.instance.deathEnemy) as GameObject;
+					death = Instantiate(UnitEngine.instance.deathEnemy);
 				}
 				GameEngine.playerGold += 3;
 				GameEngine.player_CreaturesKilled++;

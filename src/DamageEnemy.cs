@@ -25,10 +25,10 @@ public class DamageEnemy : MonoBehaviour {
 		for (int i = 0; i < UnitEngine.instance.PlayerUnits.Count; i++) {
 			if (UnitEngine.instance.PlayerUnits[i] == null)
 				continue;
-			Vector3 unitEngine = UnitEngine.instance.PlayerUnits [i].transform.position; 
+			Vector3 unitPosition = UnitEngine.instance.PlayerUnits [i].transform.position; 
 			// A unit within 1 world unit of this base counts as arrived. It is destroyed whether
 			// or not it deals damage.
-			if (Vector3.Distance(unitEngine, transform.position) <= 1) {
+			if (Vector3.Distance(unitPosition, transform.position) <= 1) {
 				if (UnitEngine.instance.PlayerUnits[i].projectile == false) {
 					DealDamage ();
 				}

@@ -5,19 +5,19 @@ using Spine.Unity;
 public class FadeInRed : MonoBehaviour {
 
     public float max;
-    private Image i;
+    private Image image;
 
     void Awake()
     {
-        i = gameObject.GetComponent<Image>();
+        image = gameObject.GetComponent<Image>();
     }
 
 	/// <summary>
 	/// Every enable restarts the fade from fully transparent.
 	/// </summary>
 	void OnEnable () {
-		if (i != null) {
-            i.color = new Color(i.color.r, i.color.g, i.color.b, 0);
+		if (image != null) {
+            image.color = new Color(image.color.r, image.color.g, image.color.b, 0);
 		}
 		InvokeRepeating ("Alpha", 0f, 0.03f);
 	}
@@ -29,17 +29,17 @@ public class FadeInRed : MonoBehaviour {
 		
 	private void Alpha () {
 
-        if (i == null)
+        if (image == null)
         {
             return;
         }
 
-        if (i.color.a >= max)
+        if (image.color.a >= max)
         {
             return;
         }
 
         // Adds 0.5 alpha per second. The last step can pass max by up to 0.015.
-        i.color = new Color (i.color.r,i.color.g,i.color.b, i.color.a + 0.015f);
+        image.color = new Color (image.color.r,image.color.g,image.color.b, image.color.a + 0.015f);
 	}
 }

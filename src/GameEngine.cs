@@ -85,9 +85,9 @@ public class GameEngine : MonoBehaviour
 		// x runs 0 to width and y runs 0 to -height, placing coins right of and below the area's
 		// local origin.
 		float y = -Random.value * coinSpawnArea.GetComponent<RectTransform>().rect.height;
-		GameObject coin3 = Instantiate(pileOfCoins,coinSpawnArea.transform);
-		coin3.transform.localPosition = new Vector3(x,y,0);
-		coinObjects.Add(coin3);
+		GameObject pile = Instantiate(pileOfCoins,coinSpawnArea.transform);
+		pile.transform.localPosition = new Vector3(x,y,0);
+		coinObjects.Add(pile);
 		ComputerPlayer.gold += 19;
 	}
 
@@ -121,9 +121,9 @@ public class GameEngine : MonoBehaviour
 			// (+6). The next spawn comes in 1.33 to 7.33 s.
 			if (Random.value > 0.8)
 			{
-				GameObject coin3 = Instantiate(pileOfCoins,coinSpawnArea.transform);
-				coin3.transform.localPosition = new Vector3(x,y,0);
-				coinObjects.Add(coin3);
+				GameObject pile = Instantiate(pileOfCoins,coinSpawnArea.transform);
+				pile.transform.localPosition = new Vector3(x,y,0);
+				coinObjects.Add(pile);
 				ComputerPlayer.gold += 22;
 			}
 			else

@@ -26,11 +26,11 @@ public class LostCityOfAtlantisObjective : MonoBehaviour {
 		time--;
 		int minutes = time / 60;
 		int seconds = time - (minutes * 60);
-		string text = minutes + ":";
+		string timeString = minutes + ":";
 		if (seconds < 10) {
-			text += "0";
+			timeString += "0";
 		}
-		text += seconds.ToString();
+		timeString += seconds.ToString();
 		// Every 20 ticks a new value in ±0.67 is picked. The label still shows the old one until
 		// the next tick.
 		if (time == 0) {

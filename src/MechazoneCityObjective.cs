@@ -76,8 +76,8 @@ public class MechazoneCityObjective : MonoBehaviour {
 					{
 						// Enemies get larger flat bonuses than players (250 hp and 14 damage
 						// against 200 and 10), each on top of 1.25 times the current value.
-						UnitEngine.instance.EnemyUnits[index].currentHitPoints = 250 + (int)((float)UnitEngine.instance.EnemyUnits[index].currentHitPoints * 1.25f);
-						UnitEngine.instance.EnemyUnits[index].damage = 14 + (int)((float)UnitEngine.instance.EnemyUnits[index].damage * 1.25f);
+						UnitEngine.instance.EnemyUnits[index].currentHitPoints = 250 + (int)(UnitEngine.instance.EnemyUnits[index].currentHitPoints * 1.25f);
+						UnitEngine.instance.EnemyUnits[index].damage = 14 + (int)(UnitEngine.instance.EnemyUnits[index].damage * 1.25f);
 						UnitEngine.instance.EnemyUnits[index].animation.gameObject.transform.localScale *= 1.33f;
 
 						// Scale is capped at 13 on every axis; a unit at the cap gets no more
@@ -102,8 +102,8 @@ public class MechazoneCityObjective : MonoBehaviour {
 					else
 					{
 						index -= UnitEngine.instance.EnemyUnits.Count;
-						UnitEngine.instance.PlayerUnits[index].currentHitPoints = 200 + (int)((float)UnitEngine.instance.PlayerUnits[index].currentHitPoints * 1.25f);
-						UnitEngine.instance.PlayerUnits[index].damage = 10 + (int)((float)UnitEngine.instance.PlayerUnits[index].damage * 1.25f);
+						UnitEngine.instance.PlayerUnits[index].currentHitPoints = 200 + (int)(UnitEngine.instance.PlayerUnits[index].currentHitPoints * 1.25f);
+						UnitEngine.instance.PlayerUnits[index].damage = 10 + (int)(UnitEngine.instance.PlayerUnits[index].damage * 1.25f);
 						UnitEngine.instance.PlayerUnits[index].animation.gameObject.transform.localScale *= 1.33f;
 
 						if(UnitEngine.instance.PlayerUnits[index].animation.gameObject.transform.localScale.x > 13f)

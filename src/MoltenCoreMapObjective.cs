@@ -59,7 +59,7 @@ public class MoltenCoreMapObjective : MonoBehaviour {
 
 			eruptionCount++;
 
-			int totalEngage = UnitEngine.instance.PlayerUnits.Count;
+			int totalPlayers = UnitEngine.instance.PlayerUnits.Count;
 			int totalEnemies = UnitEngine.instance.EnemyUnits.Count;
 
 			for(int i = 0 ; i < UnitEngine.instance.EnemyUnits.Count; i++)
@@ -81,7 +81,7 @@ public class MoltenCoreMapObjective : MonoBehaviour {
 			// Units that left the lists during this tick are taken off the kill counters, so
 			// eruption deaths give no credit to either side.
 			GameEngine.player_CreaturesKilled -= totalEnemies - UnitEngine.instance.EnemyUnits.Count;
-			GameEngine.enemy_CreaturesKilled -= totalEngage - UnitEngine.instance.PlayerUnits.Count;
+			GameEngine.enemy_CreaturesKilled -= totalPlayers - UnitEngine.instance.PlayerUnits.Count;
 
 			flash.color = new Color (flash.color.r, flash.color.g, flash.color.b, 0.65f);
 		}

@@ -137,7 +137,7 @@ public class SpawnCreature : MonoBehaviour
 
 	Creature SpawnUnit(GameObject prefab)
 	{
-		GameObject newCreature = Instantiate(prefab, transform) as GameObject;
+		GameObject newCreature = Instantiate(prefab, transform);
 		Creature unit = newCreature.GetComponent<Creature>();
 		if(playerBuilding)
 		{
