@@ -139,12 +139,12 @@ public class Ads : MonoBehaviour {
         int cur_time = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
 
         // A missing key reads as 0, so the cooldown counts as already over.
-        int last_video_time = PlayerPrefs.GetInt("AdVideoCooldown");
+        int cooldownEnd = PlayerPrefs.GetInt("AdVideoCooldown");
 
-        if (cur_time < last_video_time)
+        if (cur_time < cooldownEnd)
         {
             unavailable.SetActive(true);
-            int diff = last_video_time - cur_time;
+            int diff = cooldownEnd - cur_time;
 
             // Minutes round up and are clamped to 1..59. For example, 3725 s left shows "1h 3m",
             // and 3599 s shows "59m" rather than "60m".

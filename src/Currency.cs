@@ -42,16 +42,16 @@ public class Currency : MonoBehaviour
 	/// Every change is written to PlayerPrefs straight away, so the total persists between
 	/// sessions.
 	/// </summary>
-	public void ChangeGold(int x)
+	public void ChangeGold(int amount)
 	{
-		gold += x;
+		gold += amount;
 		goldText.text = gold.ToString();
 		PlayerPrefs.SetInt("Gold", gold);
 	}
 
-	public void ChangeGems(int x)
+	public void ChangeGems(int amount)
 	{
-		gems += x;
+		gems += amount;
 		gemsText.text = gems.ToString();
 		PlayerPrefs.SetInt("Gems", gems);
 	}

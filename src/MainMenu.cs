@@ -322,21 +322,21 @@ public class MainMenu : MonoBehaviour
 			return string.Empty;
 		}
 		float ratio = this.GetRankRatio(Rankpoints);
-		if ((double)ratio > 0.85)
+		if (ratio > 0.85)
 		{
 			// Each step is the league band's width divided by five. Diamond runs from 0.85 to
 			// 0.94, giving 0.018.
 			return MainMenu.RankWithinLeague(ratio, 0.85f, 0.017999995f);
 		}
-		if ((double)ratio > 0.6)
+		if (ratio > 0.6)
 		{
 			return MainMenu.RankWithinLeague(ratio, 0.6f, 0.05f);
 		}
-		if ((double)ratio > 0.35)
+		if (ratio > 0.35)
 		{
 			return MainMenu.RankWithinLeague(ratio, 0.35f, 0.050000004f);
 		}
-		if ((double)ratio > 0.15)
+		if (ratio > 0.15)
 		{
 			return MainMenu.RankWithinLeague(ratio, 0.15f, 0.04f);
 		}
@@ -372,7 +372,7 @@ public class MainMenu : MonoBehaviour
 	private float GetRankRatio(int rankPoints)
 	{
 		int highest = Mathf.Max(RankedScreen.instance.opponents.highestPoints, PlayerPrefs.GetInt("RankPoints"));
-		return (float)rankPoints / (float)highest;
+		return (float)rankPoints / highest;
 	}
 
 	/// <summary>
@@ -382,27 +382,27 @@ public class MainMenu : MonoBehaviour
 	public int GetLeague(int rankPoints)
 	{
 		float ratio = this.GetRankRatio(rankPoints);
-		if ((double)ratio > 0.98)
+		if (ratio > 0.98)
 		{
 			return 6;
 		}
-		if ((double)ratio > 0.94)
+		if (ratio > 0.94)
 		{
 			return 5;
 		}
-		if ((double)ratio > 0.85)
+		if (ratio > 0.85)
 		{
 			return 4;
 		}
-		if ((double)ratio > 0.6)
+		if (ratio > 0.6)
 		{
 			return 3;
 		}
-		if ((double)ratio > 0.35)
+		if (ratio > 0.35)
 		{
 			return 2;
 		}
-		if ((double)ratio > 0.15)
+		if (ratio > 0.15)
 		{
 			return 1;
 		}
@@ -616,7 +616,7 @@ public class MainMenu : MonoBehaviour
 		}
 		// Random.value can be exactly 1. The 0.99 factor keeps the index below Count: with 5
 		// backgrounds, 1 * 0.99 * 5 = 4.95, which becomes 4. The list needs at least one entry.
-		this.indexFadeOut = (int)(UnityEngine.Random.value * 0.99f * (float)this.backgrounds.Count);
+		this.indexFadeOut = (int)(UnityEngine.Random.value * 0.99f * this.backgrounds.Count);
 		this.backgrounds[this.indexFadeOut].SetActive(true);
 		base.Invoke("ChangeBackground", 4f);
 	}
@@ -624,11 +624,11 @@ public class MainMenu : MonoBehaviour
 	public void ChangeBackground()
 	{
 		base.Invoke("FadeOut", 0f);
-		this.indexFadeIn = (int)(UnityEngine.Random.value * 0.99f * (float)this.backgrounds.Count);
+		this.indexFadeIn = (int)(UnityEngine.Random.value * 0.99f * this.backgrounds.Count);
 		// This loop needs at least two backgrounds. With fewer, it never exits.
 		while (this.indexFadeIn == this.indexFadeOut)
 		{
-			this.indexFadeIn = (int)(UnityEngine.Random.value * 0.99f * (float)this.backgrounds.Count);
+			this.indexFadeIn = (int)(UnityEngine.Random.value * 0.99f * this.backgrounds.Count);
 		}
 		this.backgrounds[this.indexFadeIn].SetActive(true);
 		// A background faded out earlier is left at low alpha, so FadeIn must start it from 0.

@@ -25,34 +25,31 @@ public class MapStats : MonoBehaviour
 		this.wins.text = "Wins\n";
 		for (int i = 0; i < 5; i++)
 		{
-			Text text = this.wins;
-			text.text = text.text + PlayerPrefs.GetInt("MapWins" + this.mapDropdown.value + "," + i) + "\n";
+			this.wins.text += PlayerPrefs.GetInt("MapWins" + this.mapDropdown.value + "," + i) + "\n";
 		}
 		this.losses.text = "Losses\n";
 		for (int j = 0; j < 5; j++)
 		{
-			int num = PlayerPrefs.GetInt("MapGamesPlayed" + this.mapDropdown.value + "," + j);
-			int num2 = PlayerPrefs.GetInt("MapWins" + this.mapDropdown.value + "," + j);
+			int gamesPlayed = PlayerPrefs.GetInt("MapGamesPlayed" + this.mapDropdown.value + "," + j);
+			int winGames = PlayerPrefs.GetInt("MapWins" + this.mapDropdown.value + "," + j);
 			// Losses are not stored; they are games played minus wins.
-			int num3 = num - num2;
-			Text text2 = this.losses;
-			text2.text = text2.text + num3 + "\n";
+			int lossGames = gamesPlayed - winGames;
+			this.losses.text += lossGames + "\n";
 		}
 		this.winrate.text = "Win Rate\n";
 		for (int k = 0; k < 5; k++)
 		{
-			int num4 = PlayerPrefs.GetInt("MapGamesPlayed" + this.mapDropdown.value + "," + k);
-			int num5 = PlayerPrefs.GetInt("MapWins" + this.mapDropdown.value + "," + k);
-			float num6 = (float)num5 / (float)num4;
+			int gamesPlayed = PlayerPrefs.GetInt("MapGamesPlayed" + this.mapDropdown.value + "," + k);
+			int winGames = PlayerPrefs.GetInt("MapWins" + this.mapDropdown.value + "," + k);
+			float winrateNum = (float)winGames / gamesPlayed;
 			// With no games played, 0 / 0 would give NaN, so no wins displays as 0.0%. For
 			// example, 3 wins out of 4 displays as 75.0%.
-			if (num5 == 0)
+			if (winGames == 0)
 			{
-				num6 = 0f;
+				winrateNum = 0f;
 			}
-			num6 *= 100f;
-			Text text3 = this.winrate;
-			text3.text = text3.text + string.Format("{0:0.0}", num6) + "%\n";
+			winrateNum *= 100f;
+			this.winrate.text += string.Format("{0:0.0}", winrateNum) + "%\n";
 		}
 	}
 }

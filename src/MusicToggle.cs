@@ -13,7 +13,7 @@ public class MusicToggle : MonoBehaviour {
 		set = false;
 
 		// The volume is stored as 0 or 1 and 1 is the default, so the sound starts on.
-		AudioListener.volume = (float)PlayerPrefs.GetInt ("Volume", 1);
+		AudioListener.volume = PlayerPrefs.GetInt ("Volume", 1);
 		if (PlayerPrefs.GetInt ("Volume", 1) == 1) {
 			GetComponent<Toggle> ().isOn = true;
 		} else {
@@ -26,9 +26,9 @@ public class MusicToggle : MonoBehaviour {
 	public void AdjustMusicVolume()
 	{
 		if (set) {
-			bool a = !GetComponent<Toggle> ().isOn;
+			bool muted = !GetComponent<Toggle> ().isOn;
 		
-			if (a) {
+			if (muted) {
 				AudioListener.volume = 0;
 			} else {
 				AudioListener.volume = 1;

@@ -6,7 +6,7 @@ public class PlayPopupOpener : PopupOpener
 
     public override void OpenPopup()
     {
-        GameObject panel = Instantiate(popupPrefab) as GameObject;
+        GameObject panel = Instantiate(popupPrefab);
         panel.SetActive(true);
         // The panel stays invisible at zero scale until something resizes it.
         panel.transform.localScale = Vector3.zero;

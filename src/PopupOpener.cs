@@ -12,7 +12,7 @@ public class PopupOpener : MonoBehaviour
 	
     public virtual void OpenPopup() 
     {
-        GameObject panel = Instantiate(popupPrefab) as GameObject;
+        GameObject panel = Instantiate(popupPrefab);
         panel.SetActive(true);
         panel.transform.localScale = Vector3.zero;
         // Passing false keeps the prefab's local values, including the zero scale, under the

@@ -97,8 +97,7 @@ public class ProfileScreen : MonoBehaviour
             }
             else
             {
-                Leaderboard stuff = JsonUtility.FromJson<Leaderboard>(data);
-                players = stuff;
+                players = JsonUtility.FromJson<Leaderboard>(data);
                 List<int> ids = new List<int>();
                 int count = 0;
                 for (int x = 0; x < players.users.Count; x++)

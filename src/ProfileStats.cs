@@ -62,7 +62,7 @@ public class ProfileStats : MonoBehaviour
             int gamesPlayed = PlayerPrefs.GetInt("GamesPlayed" + selectedIndex + "," + i);
             int winGames = PlayerPrefs.GetInt("Wins" + selectedIndex + "," + i);
 
-            float winrateNum = (float)winGames / (float)gamesPlayed;
+            float winrateNum = (float)winGames / gamesPlayed;
             if (winGames == 0)
                 winrateNum = 0;
             winrateNum *= 100;

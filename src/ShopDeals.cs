@@ -26,7 +26,7 @@ public class ShopDeals : MonoBehaviour
         StartCoroutine(UserCom.Sync(userData, OnCompletion));
     }
 
-    void OnCompletion(bool arg1, string arg2, long arg3)
+    void OnCompletion(bool err, string data, long responseCode)
     {
         
     }
@@ -44,16 +44,15 @@ public class ShopDeals : MonoBehaviour
     {
         // Only the day of month is compared, so the same date in a different month counts as the
         // same day.
-        DateTime date = DateTime.Now;
-        int day = date.Day;
+        int day = DateTime.Now.Day;
         int index1 = 0;
         int index2 = 1;
 
         if (PlayerPrefs.HasKey("ShopDay"))
         {
-            int getDay = PlayerPrefs.GetInt("ShopDay");
+            int savedDay = PlayerPrefs.GetInt("ShopDay");
 
-            if (day != getDay) //Now update since That's a new day.
+            if (day != savedDay) //Now update since That's a new day.
             {
                 PlayerPrefs.SetInt("ShopDay", day);
                 PlayerPrefs.SetString("PurchasedIndices", string.Empty);
