@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The game's two scenes, built in code the way the Unity scenes hold them: scene 0 the loading screen, scene 1 the
-/// game. Explicit wiring only where objects are shared or a job needs a given object; Fill gives every other public
+/// game. Explicit wiring only where objects are shared or a script needs a given object; Fill gives every other public
 /// field of a script a blank placeholder, as an unassigned slot in the editor would hold one.
 /// </summary>
 public static class Scene
@@ -80,8 +80,7 @@ public static class Scene
 			if (f.FieldType == typeof(GameObject))
 				f.SetValue(music, With<AudioSource>(f.Name, music.transform, false).gameObject);
 		}
-		GameObject bgMusic = With<AudioSource>("BackgroundMusic", null).gameObject;
-		Script<BackgroundMusic>(bgMusic);
+		Script<BackgroundMusic>(With<AudioSource>("BackgroundMusic", null).gameObject);
 		RaceData raceData = Add<RaceData>("RaceData", null);
 		Transform land = Obj("Land", null).transform;
 		Transform prefabs = Obj("Prefabs", null, false).transform;
@@ -208,11 +207,11 @@ public static class Scene
 	{
 		Component tree = Add(type, type.Name, canvas, false);
 		List<GameObject> costLabels = new List<GameObject>();
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < talentAtSlot.Length; i++)
 			costLabels.Add(With<Text>("CostLabels" + i, tree.transform, false).gameObject);
 		type.GetField("CostLabels").SetValue(tree, costLabels);
 		List<GameObject> locks = new List<GameObject>();
-		for (int slot = 0; slot < 18; slot++)
+		for (int slot = 0; slot < talentAtSlot.Length; slot++)
 		{
 			Button node = With<Button>(slot.ToString(), Obj(talentAtSlot[slot].ToString(), tree.transform).transform);
 			node.onClick.AddPersistentListener(tree, "Select", node.gameObject);
@@ -610,7 +609,7 @@ public static class Scene
 			return n;
 		// ProfileScreen's player1Kingdoms to player10Kingdoms: one marker per race.
 		if (field.StartsWith("player") && field.EndsWith("Kingdoms") && char.IsDigit(field[6]))
-			return 5;
+			return races.Length;
 		return 0;
 	}
 

@@ -13,7 +13,7 @@ public class MenuTests : Play
 
 	static int Now()
 	{
-		return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+		return (int)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds;
 	}
 
 	[Fact]

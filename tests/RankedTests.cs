@@ -9,8 +9,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Ranked play against the game server stand-in (jobs 7, 8, 9) and the rules it rests on. The server is shared by the
-/// whole run, so each test signs up with its own email.
+/// Ranked play against the game server stand-in and the rules it rests on. The server is shared by the whole run, so
+/// each test signs up with its own email.
 /// </summary>
 public class RankedTests : Play
 {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 10 statistics, 11 shop, 16 kit screens, 18 effects, 19 backgrounds demo.
+/// Statistics, shop, kit screens, effects and the backgrounds demo.
 /// </summary>
 public class ScreenTests : Play
 {

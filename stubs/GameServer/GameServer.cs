@@ -100,12 +100,12 @@ namespace GameServerStandIn
 
         (int, object) Route(HttpListenerRequest request)
         {
-            string verb = request.Url.AbsolutePath.Trim('/');
-            if (!Methods.TryGetValue(verb, out string method))
-                return Fail(404, "no such call: " + verb);
+            string call = request.Url.AbsolutePath.Trim('/');
+            if (!Methods.TryGetValue(call, out string method))
+                return Fail(404, "no such call: " + call);
             if (request.HttpMethod != method)
-                return Fail(405, verb + " takes " + method);
-            switch (verb)
+                return Fail(405, call + " takes " + method);
+            switch (call)
             {
                 case "createUser":
                     UserData posted = Read<UserData>(request);

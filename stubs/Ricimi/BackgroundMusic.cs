@@ -1,4 +1,4 @@
-// Stand-in for the GUI kit's BackgroundMusic: fades the AudioSource on its object out and back in on the engine clock.
+// Stand-in for the Ricimi GUI kit's BackgroundMusic: fades the AudioSource on its object out and back in on the engine clock.
 using System.Collections;
 using UnityEngine;
 

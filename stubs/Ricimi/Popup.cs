@@ -1,4 +1,4 @@
-// Stand-in for the GUI kit's Popup and PlayPopup: a popup grows to full size when opened and is destroyed when closed.
+// Stand-in for the Ricimi GUI kit's Popup and PlayPopup: a popup grows to full size when opened and is destroyed when closed.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the GUI kit's Transition: covers the screen with a colour, loads a scene, and uncovers it.
+// Stand-in for the Ricimi GUI kit's Transition: covers the screen with a colour, loads a scene, and uncovers it.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,8 +12,7 @@ public class Transition : MonoBehaviour
     public static void LoadLevel(string scene, float duration, Color color)
     {
         var go = new GameObject("Transition");
-        var rect = (RectTransform)go.transform;
-        rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+        ((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
         Transition transition = go.AddComponent<Transition>();
         transition.cover = go.AddComponent<Image>();
         transition.color = color;

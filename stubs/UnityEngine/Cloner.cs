@@ -13,7 +13,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent, bool keepLocalValues) where T : Object
         {
-            if ((Object)original == null)
+            if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source;
             if (original is GameObject go)
